@@ -4,7 +4,6 @@ namespace CalriTix
     using System.Data;
     using System.Windows.Forms;
     using System.Xml.Linq;
-    using Extensions = Microsoft.Office.Tools.Extensions;
     using Microsoft.Office.Tools.Word;
     using Word = Microsoft.Office.Interop.Word;
     using Office = Microsoft.Office.Core;
@@ -79,6 +78,21 @@ namespace CalriTix
         [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "10.0.0.0")]
         private object missing = System.Type.Missing;
         
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            //自動保存の間隔を退避して止める（終了時に戻す）
+            SaveInterval = Application.Options.SaveInterval;
+            Application.Options.SaveInterval = 0;
+
+            Application.DocumentBeforeClose += new Word.ApplicationEvents4_DocumentBeforeCloseEventHandler(Application_DocumentBeforeClose);
+            Application.DocumentBeforeSave += new Word.ApplicationEvents4_DocumentBeforeSaveEventHandler(Application_DocumentBeforeSave);
+        }
+
+        protected override Office.IRibbonExtensibility CreateRibbonExtensibilityObject()
+        {
+            return new Ribbon();
+        }
+
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
         {
             Globals.ThisAddIn.Application.Options.SaveInterval = Globals.ThisAddIn.SaveInterval;
@@ -86,8 +100,8 @@ namespace CalriTix
             try
             {
                 string UD = ClsDB.GetSysavelRoot();
-                string ConfigPath = UD + "\\SysavelHS\\Configure.sdf";
-                string TempFolder_BACK = UD + "\\sysavelHS\\TEMP\\BACK";
+                string ConfigPath = UD + "\\keirinkanHS\\Configure.sdf";
+                string TempFolder_BACK = UD + "\\keirinkanHS\\TEMP\\BACK";
 
                 if (File.Exists(ConfigPath))
                 {

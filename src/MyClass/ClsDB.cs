@@ -933,7 +933,7 @@ namespace CalriTix.MyClass
                     int retValue = (int)cmdCount.ExecuteScalar();
 
                     string strRoot = GetSysavelRoot();
-                    string strKyokaDir = strRoot + @"\KeirinkanHS\" + kyokaID;
+                    string strKyokaDir = strRoot + @"\keirinkanHS\" + kyokaID;
                     string fileName = strKyokaDir + @"\question_category.xml";
 
                     strTag = "";

@@ -34,8 +34,6 @@ namespace CalriTix.MyClass
 
         public static void CreateQuestionPreview(string fname, string path, string idname, string kyokaID, int secno)
         {
-            System.Drawing.Bitmap imageDoc;
-
             object tmpDocFileName = System.IO.Path.GetTempPath() + "resta_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".docx";
             object outDocFileName = System.IO.Path.GetTempPath() + "resta_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".xps";
             System.IO.File.Copy(fname, tmpDocFileName.ToString(), true);
@@ -81,30 +79,7 @@ namespace CalriTix.MyClass
 
                 doc.Close(ref MISSING, ref MISSING, ref MISSING);
 
-                System.Windows.Xps.Packaging.XpsDocument xdoc = new XpsDocument(outDocFileName.ToString(), System.IO.FileAccess.Read);
-                try
-                {
-                    FixedDocumentSequence fds = xdoc.GetFixedDocumentSequence();
-                    DocumentReferenceCollection drc = fds.References;
-
-                    foreach (DocumentReference doref in drc)
-                    {
-                        FixedDocument fixedDoc = doref.GetDocument(false);
-                        int pageCount = fds.DocumentPaginator.PageCount;
-                        for (int pageNumber = 0; pageNumber < pageCount; pageNumber++)
-                        {
-                            FixedPage fixedPage = (FixedPage)fds.DocumentPaginator.GetPage(pageNumber).Visual;
-                            imageDoc = TranslateBitmap(fixedPage);
-                            imageDoc.Save(path + "\\" + idname + "-" + pageNumber.ToString() + ".png");
-
-                        }
-                    }
-                }
-                finally
-                {
-                    if (xdoc != null)
-                        ((IDisposable)xdoc).Dispose();
-                }
+                SaveXpsPages(outDocFileName, path, idname);
             }
             catch
             {
@@ -126,8 +101,6 @@ namespace CalriTix.MyClass
 
         public static void CreatePreview(string fullPath, string outPath, string infname)
         {
-
-            System.Drawing.Bitmap imageDoc;
 
             // 一時コピー
             object tmpDocFileName = System.IO.Path.GetTempPath() + "resta_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".docx";
@@ -154,30 +127,7 @@ namespace CalriTix.MyClass
 
                 doc.Close(ref MISSING, ref MISSING, ref MISSING);
 
-                System.Windows.Xps.Packaging.XpsDocument xdoc = new XpsDocument(outDocFileName.ToString(), System.IO.FileAccess.Read);
-                try
-                {
-                    FixedDocumentSequence fds = xdoc.GetFixedDocumentSequence();
-                    DocumentReferenceCollection drc = fds.References;
-
-                    foreach (DocumentReference doref in drc)
-                    {
-                        FixedDocument fixedDoc = doref.GetDocument(false);
-                        int pageCount = fds.DocumentPaginator.PageCount;
-                        for (int pageNumber = 0; pageNumber < pageCount; pageNumber++)
-                        {
-                            FixedPage fixedPage = (FixedPage)fds.DocumentPaginator.GetPage(pageNumber).Visual;
-                            imageDoc = TranslateBitmap(fixedPage);
-                            imageDoc.Save(outPath + "\\" + infname + "-" + pageNumber.ToString() + ".png");
-
-                        }
-                    }
-                }
-                finally
-                {
-                    if (xdoc != null)
-                        ((IDisposable)xdoc).Dispose();
-                }
+                SaveXpsPages(outDocFileName, outPath, infname);
             }
             catch
             {
@@ -194,6 +144,37 @@ namespace CalriTix.MyClass
             }
 
 
+        }
+
+        //XPSの各ページをPNGで出力する（WPFを使う部分。WPFがない環境では呼び出し元のcatchで終わる）
+        private static void SaveXpsPages(object outDocFileName, string outPath, string infname)
+        {
+            System.Drawing.Bitmap imageDoc;
+
+            System.Windows.Xps.Packaging.XpsDocument xdoc = new XpsDocument(outDocFileName.ToString(), System.IO.FileAccess.Read);
+            try
+            {
+                FixedDocumentSequence fds = xdoc.GetFixedDocumentSequence();
+                DocumentReferenceCollection drc = fds.References;
+
+                foreach (DocumentReference doref in drc)
+                {
+                    FixedDocument fixedDoc = doref.GetDocument(false);
+                    int pageCount = fds.DocumentPaginator.PageCount;
+                    for (int pageNumber = 0; pageNumber < pageCount; pageNumber++)
+                    {
+                        FixedPage fixedPage = (FixedPage)fds.DocumentPaginator.GetPage(pageNumber).Visual;
+                        imageDoc = TranslateBitmap(fixedPage);
+                        imageDoc.Save(outPath + "\\" + infname + "-" + pageNumber.ToString() + ".png");
+
+                    }
+                }
+            }
+            finally
+            {
+                if (xdoc != null)
+                    ((IDisposable)xdoc).Dispose();
+            }
         }
 
         private static Bitmap TranslateBitmap(FixedPage fixedPage)
@@ -441,7 +422,7 @@ namespace CalriTix.MyClass
                 try
                 {
                     string strDBPath = ClsDB.GetSysavelRoot();
-                    string strBackFile = strDBPath + "\\SysavelHS\\" + kyokaID + "\\Repository.sdf";
+                    string strBackFile = strDBPath + "\\keirinkanHS\\" + kyokaID + "\\Repository.sdf";
                     string strTmpDB = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + kyokaID;
                     string strTmpFile = strTmpDB + "\\Repository.sdf";
 

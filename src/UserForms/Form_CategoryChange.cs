@@ -50,7 +50,7 @@ namespace CalriTix.UserForms
             // ドキュメントパスを取得
             string strRootDir = ClsDB.GetSysavelRoot();
 
-            string strDir = strRootDir + @"\KeirinkanHS\" + strKyokaID;
+            string strDir = strRootDir + @"\keirinkanHS\" + strKyokaID;
 
             // xml
             string strFileName = strDir + @"\print_category.xml";

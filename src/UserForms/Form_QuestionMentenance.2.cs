@@ -147,7 +147,7 @@ namespace CalriTix.UserForms
             string strRoot = CalriTix.MyClass.ClsDB.GetSysavelRoot();
 
             //教科コードのフォルダパスの取得
-            string strKyokaFolderPath = strRoot + "\\sysavelHS\\" + strkyokaID;
+            string strKyokaFolderPath = strRoot + "\\keirinkanHS\\" + strkyokaID;
 
             //ここで取りたいテンプレート名は問題テンプレートなので、教科フォルダより下層のフォルダ設置有無は関係ない
             strPath = strKyokaFolderPath + @"\templates\問題テンプレート.docx";
@@ -215,7 +215,7 @@ namespace CalriTix.UserForms
             string strRoot = CalriTix.MyClass.ClsDB.GetSysavelRoot();
 
             //教科コードのフォルダパスを取得
-            string strKyokaFolderPath = strRoot + "\\sysavelHS\\" + strID;
+            string strKyokaFolderPath = strRoot + "\\keirinkanHS\\" + strID;
             string strFnameFullPath = strKyokaFolderPath + @"\GridDisp.txt";
 
             //表示設定ファイルが見つからなかった場合はデータグリッド表示設定はしない
@@ -253,7 +253,7 @@ namespace CalriTix.UserForms
             string strRoot = CalriTix.MyClass.ClsDB.GetSysavelRoot();
 
             //教科コードのフォルダパスを取得
-            string strKyokaFolderPath = strRoot + "\\sysavelHS\\" + strID;
+            string strKyokaFolderPath = strRoot + "\\keirinkanHS\\" + strID;
             string strFnameFullPath = strKyokaFolderPath + @"\GridDisp.txt";
 
             using (StreamWriter sw = new StreamWriter(strFnameFullPath))

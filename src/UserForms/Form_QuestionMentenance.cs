@@ -308,7 +308,7 @@ namespace CalriTix.UserForms
             comboBox_DataSelect.SelectedIndex = comboBox_DataSelect.FindString(kyoka);
 
             string strRootPath = ClsDB.GetSysavelRoot();
-            string strFolder = strRootPath + "\\sysavelHS\\" + strID;
+            string strFolder = strRootPath + "\\keirinkanHS\\" + strID;
             string strPath = strFolder + "\\question_category.xml";
 
             treeView_Categories.Nodes.Clear();

@@ -101,6 +101,8 @@ namespace CalriTix.UserForms
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.panel2 = new System.Windows.Forms.Panel();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
+            this.labelTitle = new System.Windows.Forms.Label();
+            this.textBox_Title = new System.Windows.Forms.TextBox();
             this.buttonSaveAs = new System.Windows.Forms.Button();
             this.button_DBSave = new System.Windows.Forms.Button();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -308,12 +310,33 @@ namespace CalriTix.UserForms
             // flowLayoutPanel1
             // 
             this.flowLayoutPanel1.AutoScroll = true;
+            this.flowLayoutPanel1.Controls.Add(this.labelTitle);
+            this.flowLayoutPanel1.Controls.Add(this.textBox_Title);
             this.flowLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flowLayoutPanel1.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.flowLayoutPanel1.Location = new System.Drawing.Point(2, 2);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
             this.flowLayoutPanel1.Size = new System.Drawing.Size(344, 248);
             this.flowLayoutPanel1.TabIndex = 0;
+            this.flowLayoutPanel1.SetFlowBreak(this.textBox_Title, true);
+            // 
+            // labelTitle
+            // 
+            this.labelTitle.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.labelTitle.AutoSize = true;
+            this.labelTitle.Margin = new System.Windows.Forms.Padding(0);
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Size = new System.Drawing.Size(70, 12);
+            this.labelTitle.TabIndex = 0;
+            this.labelTitle.Text = "●タイトル：";
+            // 
+            // textBox_Title
+            // 
+            this.textBox_Title.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.textBox_Title.Name = "textBox_Title";
+            this.textBox_Title.Size = new System.Drawing.Size(220, 19);
+            this.textBox_Title.TabIndex = 1;
+            this.textBox_Title.Tag = "title";
             // 
             // buttonSaveAs
             // 
@@ -654,6 +677,108 @@ namespace CalriTix.UserForms
                 }
             }
         }
+        private void UserControl_MakeQuestion_Load(object sender, EventArgs e)
+        {
+            Load_F = true;
+            strKyokaID = ClsDB.GetKyokaID();
+            FontSizeChanges();
+
+            //カテゴリのツリー
+            string strPath = ClsDB.GetSettings("RootFolder") + "\\" + strKyokaID + "\\question_category.xml";
+            ClsXml cs = new ClsXml(strPath);
+            treeView_Categories.Nodes.Clear();
+            treeView_Categories.Nodes.Add(cs.TNode);
+            treeView_Categories.Nodes[0].Expand();
+
+            //登録する項目のコントロールを作成
+            DataTable dtbl = ClsDB.GetDataSetPropatys(strKyokaID);
+            int propertyCount = dtbl.Rows.Count;
+            myLabels = new Label[propertyCount];
+            myTextBoxes = new TextBox[propertyCount];
+            myComboBoxes = new ComboBox[propertyCount];
+            myFlowPanels = new FlowLayoutPanel[propertyCount];
+            myRadioButtons = new RadioButton[propertyCount, 10];
+
+            for (int i = 0; i < propertyCount; i++)
+            {
+                string thisID = dtbl.Rows[i]["id"].ToString();
+                string inputMethod = dtbl.Rows[i]["input_method"].ToString();
+
+                //登録対象外と非表示（internal）の項目は作らない
+                if (dtbl.Rows[i]["regist"].ToString() != "1" || inputMethod == "4")
+                {
+                    continue;
+                }
+
+                myLabels[i] = new Label();
+                myLabels[i].Name = "myLabel" + i.ToString();
+                myLabels[i].Text = "●" + dtbl.Rows[i]["memo"].ToString() + "：";
+                myLabels[i].AutoSize = true;
+                myLabels[i].Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
+                myLabels[i].Anchor = AnchorStyles.None;
+                this.flowLayoutPanel1.Controls.Add(myLabels[i]);
+                this.flowLayoutPanel1.SetFlowBreak(myLabels[i], false);
+
+                //テキストボックス
+                if (inputMethod == "1")
+                {
+                    myTextBoxes[i] = new TextBox();
+                    myTextBoxes[i].Tag = thisID;
+                    myTextBoxes[i].Name = "myTextBox" + i.ToString();
+                    myTextBoxes[i].Size = new System.Drawing.Size(220, 19);
+                    myTextBoxes[i].Anchor = AnchorStyles.None;
+                    this.flowLayoutPanel1.Controls.Add(myTextBoxes[i]);
+                    this.flowLayoutPanel1.SetFlowBreak(myTextBoxes[i], true);
+                }
+
+                //選択肢（ラジオボタンをFlowLayoutPanelに格納）
+                if (inputMethod == "2")
+                {
+                    myFlowPanels[i] = new FlowLayoutPanel();
+                    myFlowPanels[i].Name = "myFlowPanel" + i.ToString();
+                    myFlowPanels[i].AutoSize = true;
+                    myFlowPanels[i].Tag = thisID;
+                    myFlowPanels[i].Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
+                    myFlowPanels[i].Anchor = AnchorStyles.None;
+
+                    string[] optionList = dtbl.Rows[i]["input_option"].ToString().Split('|');
+                    for (int j = 0; j < optionList.Length; j++)
+                    {
+                        myRadioButtons[i, j] = new RadioButton();
+                        myRadioButtons[i, j].AutoSize = true;
+                        myRadioButtons[i, j].Tag = thisID;
+                        myRadioButtons[i, j].Name = "myRadioButton" + i.ToString() + "-" + j.ToString();
+                        myRadioButtons[i, j].Text = optionList[j];
+                        myRadioButtons[i, j].UseVisualStyleBackColor = true;
+                        myFlowPanels[i].Controls.Add(myRadioButtons[i, j]);
+                    }
+                    this.flowLayoutPanel1.Controls.Add(myFlowPanels[i]);
+                    this.flowLayoutPanel1.SetFlowBreak(myFlowPanels[i], true);
+                }
+
+                //ドロップダウンリスト（大＝1030／中＝1017／小＝1018／超小＝1019 はカテゴリから）
+                if (inputMethod == "3")
+                {
+                    myComboBoxes[i] = new ComboBox();
+                    myComboBoxes[i].Tag = thisID;
+                    myComboBoxes[i].Name = "myComboBoxes" + i.ToString();
+                    myComboBoxes[i].Size = new System.Drawing.Size(220, 20);
+                    if (thisID == "1030")
+                    {
+                        myComboBoxes[i].Items.AddRange(GetTreeItems("カテゴリ"));
+                    }
+                    else if (thisID != "1017" && thisID != "1018" && thisID != "1019")
+                    {
+                        myComboBoxes[i].Items.AddRange(dtbl.Rows[i]["input_option"].ToString().Split('|'));
+                    }
+                    myComboBoxes[i].SelectedIndexChanged += new System.EventHandler(myComboBoxes_SelectedIndexChanged);
+                    this.flowLayoutPanel1.Controls.Add(myComboBoxes[i]);
+                    this.flowLayoutPanel1.SetFlowBreak(myComboBoxes[i], true);
+                }
+            }
+            Load_F = false;
+        }
+
         private void UserControl_MakeQuestion_Leave(object sender, EventArgs e)
         {
         }
@@ -813,7 +938,7 @@ namespace CalriTix.UserForms
                 {
                     //退避するSDFファイルのパス
                     Project_Path = ClsDB.GetSysavelRoot();
-                    SDF_Src = Project_Path + "\\sysavelHS\\" + strKyokaID + "\\Repository.sdf"; //常時保存用
+                    SDF_Src = Project_Path + "\\keirinkanHS\\" + strKyokaID + "\\Repository.sdf"; //常時保存用
 
                     //退避先パス生成
                     TempFolder = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + strKyokaID;
@@ -874,7 +999,7 @@ namespace CalriTix.UserForms
                     {
                         //退避するSDFファイルのパス
                         Project_Path = ClsDB.GetSysavelRoot();
-                        SDF_Src = Project_Path + "\\sysavelHS\\" + strKyokaID + "\\Repository.sdf"; //常時保存用
+                        SDF_Src = Project_Path + "\\keirinkanHS\\" + strKyokaID + "\\Repository.sdf"; //常時保存用
 
                         //退避先パス生成
                         TempFolder = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + strKyokaID;
@@ -1137,7 +1262,7 @@ namespace CalriTix.UserForms
         {
             //教科フォルダのパス取得
             string Project_Path = ClsDB.GetSysavelRoot();
-            string strKyokaPath = Project_Path + "\\sysavelHS\\" + strKyokaID;
+            string strKyokaPath = Project_Path + "\\keirinkanHS\\" + strKyokaID;
             string strRyo = strKyokaPath + "\\" + "Ryoiki_question_category.xml";
 
             if (File.Exists(strRyo))

@@ -164,7 +164,7 @@ namespace CalriTix.UserForms
                         {
 
                             string strRoot = ClsDB.GetSysavelRoot();
-                            string strSdfmae = strRoot + @"\KeirinkanHS\" + m_strKyokaID + @"\Repository.sdf";
+                            string strSdfmae = strRoot + @"\keirinkanHS\" + m_strKyokaID + @"\Repository.sdf";
 
                             string strBackup = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + m_strKyokaID;
                             string strSdfato = strBackup + @"\Repository.sdf";
@@ -366,7 +366,7 @@ namespace CalriTix.UserForms
             try
             {
                 string strRoot     = ClsDB.GetSysavelRoot();
-                string strSdfmae   = strRoot + @"\KeirinkanHS\" + m_strKyokaID + @"\Repository.sdf";
+                string strSdfmae   = strRoot + @"\keirinkanHS\" + m_strKyokaID + @"\Repository.sdf";
 
                 string strBackup   = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + m_strKyokaID;
                 string strSdfato   = strBackup + @"\Repository.sdf";

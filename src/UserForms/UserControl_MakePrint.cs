@@ -1,0 +1,98 @@
+using System;
+using System.Windows.Forms;
+using CalriTix.MyClass;
+
+namespace CalriTix.UserForms
+{
+    /// <summary>
+    /// プリント作成パネル
+    /// </summary>
+    public partial class UserControl_MakePrint : UserControl
+    {
+        private string strKyokaID = null;	//教科ID
+
+        public UserControl_MakePrint()
+        {
+            InitializeComponent();
+        }
+
+        private void UserControl_MakePrint_Load(object sender, EventArgs e)
+        {
+            strKyokaID = ClsDB.GetKyokaID();
+
+            //書式と名前欄
+            comboBoxTemplate.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 1);
+            comboBoxTemplate.DisplayMember = "title";
+            comboBoxNameQ.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
+            comboBoxNameQ.DisplayMember = "title";
+            comboBoxNameA.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
+            comboBoxNameA.DisplayMember = "title";
+            comboBoxNameC.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
+            comboBoxNameC.DisplayMember = "title";
+
+            //コラムは理科のみ
+            label7.Visible = (strKyokaID == "Science");
+            comboBoxNameC.Visible = (strKyokaID == "Science");
+
+            //登録先（マイプリントのフォルダ）
+            string strPath = ClsDB.GetSettings("RootFolder") + "\\" + strKyokaID + "\\print_directory.xml";
+            ClsXml xml = new ClsXml(strPath);
+            treeView_Folder.Nodes.Clear();
+            treeView_Folder.Nodes.Add(xml.TNode);
+            treeView_Folder.ExpandAll();
+            treeView_Folder.SelectedNode = treeView_Folder.Nodes[0];
+        }
+
+        //カテゴリの選択
+        private void buttonCategory_Click(object sender, EventArgs e)
+        {
+            Form_CategoryChange frm = new Form_CategoryChange();
+            if (frm.ShowDialog() == DialogResult.OK)
+            {
+                textBoxCategory.Text = frm.StrCategory;
+                Globals.ThisAddIn.PrintCategry = frm.StrTag;
+            }
+        }
+
+        public string GetKyokaID()
+        {
+            return strKyokaID;
+        }
+
+        public string GetTitle()
+        {
+            return textBoxTitle.Text;
+        }
+
+        public string GetTemplate()
+        {
+            return comboBoxTemplate.Text;
+        }
+
+        //登録先のパス（'>' 区切り、マイプリントから）
+        public string GetFolder()
+        {
+            return treeView_Folder.SelectedNode.FullPath.Replace("\\", ">");
+        }
+
+        public string GetName_Q()
+        {
+            return comboBoxNameQ.Text;
+        }
+
+        public string GetName_A()
+        {
+            return comboBoxNameA.Text;
+        }
+
+        public string GetName_C()
+        {
+            return comboBoxNameC.Text;
+        }
+
+        public DataGridView GetDataGrid()
+        {
+            return dataGridView1;
+        }
+    }
+}
