@@ -975,7 +975,7 @@ namespace CalriTix.MyClass
                             tmpFlg = "Que";
                             break;
                         case 2:
-                            tmpFlg = "Ans";
+                            tmpFlg = kyokaID == "Science" ? "Col" : "Ans";
                             break;
                         case 3:
                             tmpFlg = "Ans";

@@ -799,13 +799,13 @@ namespace CalriTix.UserForms
                     unit = Microsoft.Office.Interop.Word.WdUnits.wdStory;
                     Globals.ThisAddIn.Application.Selection.HomeKey(ref unit, ref missing);
                     break;
-                case "解答･解説":
+                case "解答":
                     Globals.ThisAddIn.Application.ActiveWindow.Split = false;
                     unit = Microsoft.Office.Interop.Word.WdUnits.wdStory;
                     Globals.ThisAddIn.Application.Selection.HomeKey(ref unit, ref missing);
                     Globals.ThisAddIn.Application.ActiveWindow.Selection.GoToNext(Microsoft.Office.Interop.Word.WdGoToItem.wdGoToSection);
                     break;
-                case "問題／解答･解説":
+                case "問題/解答":
                     Globals.ThisAddIn.Application.ActiveWindow.Selection.GoToPrevious(Microsoft.Office.Interop.Word.WdGoToItem.wdGoToSection);
                     Globals.ThisAddIn.Application.ActiveWindow.Split = true;
                     Globals.ThisAddIn.Application.ActiveWindow.Selection.GoToNext(Microsoft.Office.Interop.Word.WdGoToItem.wdGoToSection);

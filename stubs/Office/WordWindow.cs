@@ -1,7 +1,8 @@
 // Stand-in for Word's window: the add-in ribbon's buttons (from GetCustomUI, each calling its onAction
-// callback), Save / Close commands for the active document, the active document's sections as editable
+// callback), Add section / Save / Close commands for the active document, the active document's sections as editable
 // text, and the visible task panes added to that document. Not Word's user interface.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,7 +18,8 @@ namespace OfficeStandIn
         private readonly ToolStrip ribbonBar = new ToolStrip();
         private readonly ToolStripComboBox documentBox = new ToolStripComboBox();
         private readonly FlowLayoutPanel sectionPanel = new FlowLayoutPanel();
-        private readonly TabControl paneTabs = new TabControl();
+        private readonly FlowLayoutPanel paneArea = new FlowLayoutPanel();
+        private List<Microsoft.Office.Tools.CustomTaskPane> shownPanes = new List<Microsoft.Office.Tools.CustomTaskPane>();
 
         public WordWindow(Word.Application app, IRibbonExtensibility ribbon)
         {
@@ -38,6 +40,7 @@ namespace OfficeStandIn
             }
             ribbonBar.Items.Add(new ToolStripSeparator());
             ribbonBar.Items.Add(documentBox);
+            ribbonBar.Items.Add(new ToolStripButton("セクション追加", null, (s, e) => AddSection()) { Name = "AddSection" });
             ribbonBar.Items.Add(new ToolStripButton("保存", null, (s, e) => SaveActive()) { Name = "Save" });
             ribbonBar.Items.Add(new ToolStripButton("閉じる", null, (s, e) => CloseActive()) { Name = "Close" });
             documentBox.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -52,15 +55,24 @@ namespace OfficeStandIn
             sectionPanel.AutoScroll = true;
             sectionPanel.FlowDirection = FlowDirection.TopDown;
             sectionPanel.WrapContents = false;
-            paneTabs.Dock = DockStyle.Fill;
+            paneArea.Dock = DockStyle.Fill;
+            paneArea.AutoScroll = true;
+            paneArea.FlowDirection = FlowDirection.TopDown;
+            paneArea.WrapContents = false;
             split.Panel1.Controls.Add(sectionPanel);
-            split.Panel2.Controls.Add(paneTabs);
+            split.Panel2.Controls.Add(paneArea);
             Controls.Add(split);
             Controls.Add(ribbonBar);
             split.SplitterDistance = 700;
 
             app.Changed += (s, e) => RefreshView();
             RefreshView();
+        }
+
+        private void AddSection()
+        {
+            object missing = Missing.Value;
+            if (app.ActiveDocument != null) app.ActiveDocument.Sections.Add(ref missing, ref missing);
         }
 
         private void SaveActive()
@@ -107,13 +119,18 @@ namespace OfficeStandIn
                 }
             }
 
-            paneTabs.TabPages.Clear();
-            foreach (Microsoft.Office.Tools.CustomTaskPane pane in app.TaskPanes.Where(p => p.Visible && p.Document == doc))
+            List<Microsoft.Office.Tools.CustomTaskPane> panes = app.TaskPanes.Where(p => p.Visible && p.Document == doc).ToList();
+            if (!panes.SequenceEqual(shownPanes))
             {
-                TabPage page = new TabPage(pane.Title);
-                pane.Control.Dock = DockStyle.Fill;
-                page.Controls.Add(pane.Control);
-                paneTabs.TabPages.Add(page);
+                shownPanes = panes;
+                paneArea.Controls.Clear();
+                foreach (Microsoft.Office.Tools.CustomTaskPane pane in panes)
+                {
+                    GroupBox box = new GroupBox { Text = pane.Title, Width = pane.Control.Width + 8, Height = pane.Control.Height + 24 };
+                    pane.Control.Dock = DockStyle.Fill;
+                    box.Controls.Add(pane.Control);
+                    paneArea.Controls.Add(box);
+                }
             }
         }
 

@@ -145,6 +145,58 @@ namespace CalriTix.Tests
             else dialog.DialogResult = (string)answer == "No" ? DialogResult.No : DialogResult.Cancel;
         }
 
+        /// <summary>Clicks a ribbon button (or the window's Save / Close / AddSection) by its id.</summary>
+        public static void ClickRibbon(string id)
+        {
+            Run(() => Window.Controls.OfType<ToolStrip>().First().Items[id].PerformClick());
+        }
+
+        /// <summary>Types the texts into the active document's sections, adding sections as a user would.</summary>
+        public static void TypeSections(params string[] texts)
+        {
+            for (int i = 0; i < texts.Length; i++)
+            {
+                if (i >= App.ActiveDocument.Sections.Count) Window.Controls.OfType<ToolStrip>().First().Items["AddSection"].PerformClick();
+                Find<TextBox>(Window, "Section" + (i + 1)).Text = texts[i].Replace("\r", "\r\n");
+            }
+        }
+
+        /// <summary>Runs SQL on a subject's Repository.sdf (or Configure.sdf for null) with sqlite3; rows on lines, columns by '|'.</summary>
+        public static string Sql(string kyoka, string sql)
+        {
+            string file = kyoka == null ? Root + "/Configure.sdf" : Root + "/" + kyoka + "/Repository.sdf";
+            ProcessStartInfo info = new ProcessStartInfo("sqlite3", "\"" + file + "\" \"" + sql.Replace("\"", "\\\"") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            info.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            Process p = Process.Start(info);
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output.Trim();
+        }
+
+        public static IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T) yield return (T)c;
+                foreach (T t in All<T>(c)) yield return t;
+            }
+        }
+
+        public static T ByTag<T>(Control parent, string tag) where T : Control
+        {
+            return All<T>(parent).First(c => (c.Tag as string) == tag);
+        }
+
+        /// <summary>An answer for a file dialog (Mono's Save / Open dialog form): types the path and presses its button.</summary>
+        public static Action<Form> FileDialog(string path)
+        {
+            return dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+        }
+
         /// <summary>Finds a control by name anywhere under a parent.</summary>
         public static T Find<T>(Control parent, string name) where T : Control
         {
