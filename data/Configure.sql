@@ -10,8 +10,19 @@ INSERT INTO repositories VALUES ('Science', '理科', 1, '{root}\keirinkanHS\Sci
 
 INSERT INTO PropertyConv VALUES (1, '教科・科目', 'M', '数学', '1');
 INSERT INTO PropertyConv VALUES (2, '教科・科目', 'S', '理科', '1');
-INSERT INTO PropertyConv VALUES (3, '学校種', 'H', '高校', '1');
-INSERT INTO PropertyConv VALUES (4, '学校種', 'JH', '中高一貫', '1');
-INSERT INTO PropertyConv VALUES (5, '難易度', 'A', '易', '1');
-INSERT INTO PropertyConv VALUES (6, '難易度', 'B', '標準', '1');
-INSERT INTO PropertyConv VALUES (7, '難易度', 'C', '難', '1');
+INSERT INTO PropertyConv VALUES (3, '学校種', 'H', 'H', '1');
+INSERT INTO PropertyConv VALUES (4, '学校種', 'JH', 'JH', '1');
+INSERT INTO PropertyConv VALUES (5, '収録冊子（分類）', 'TX', '教科書', '1');
+INSERT INTO PropertyConv VALUES (6, '収録冊子（分類）', 'SR', '問題集', '1');
+INSERT INTO PropertyConv VALUES (7, '収録冊子（名称）', 'SM1', 'TXSM1', '1');
+INSERT INTO PropertyConv VALUES (8, '収録冊子（名称）', 'SMA', 'TXSMA', '1');
+INSERT INTO PropertyConv VALUES (18, '収録冊子（名称）', 'SY1', 'SRSY1', '1');
+INSERT INTO PropertyConv VALUES (9, '収録冊子（名称）', 'TX01_PB', 'PB', '1');
+INSERT INTO PropertyConv VALUES (10, '収録冊子（名称）', 'TX01_CB', 'CB', '1');
+INSERT INTO PropertyConv VALUES (11, '問題種', 'To', '問', '1');
+INSERT INTO PropertyConv VALUES (12, '問題種', 'Re', '練習問題', '1');
+INSERT INTO PropertyConv VALUES (13, '著作権', 'A', '可', '1');
+INSERT INTO PropertyConv VALUES (14, '著作権', 'B', '不可', '1');
+INSERT INTO PropertyConv VALUES (15, '難易度', 'A', '易', '1');
+INSERT INTO PropertyConv VALUES (16, '難易度', 'B', '標準', '1');
+INSERT INTO PropertyConv VALUES (17, '難易度', 'C', '難', '1');

@@ -126,7 +126,7 @@ namespace CalriTix
         /// <summary>
         /// 作業中の文書に作成パネルを付ける。パネル名 = "問題作成_1" など（ClsWord.GetPanelName と同じ）
         /// </summary>
-        private static string AddPane(string strBunrui, string docName, UserControl uc)
+        internal static string AddPane(string strBunrui, string docName, UserControl uc)
         {
             string panelName = strBunrui + "作成" + docName.Substring(docName.LastIndexOf("_"));
             CustomTaskPane pane = Globals.ThisAddIn.CustomTaskPanes.Add(uc, panelName);

@@ -1,15 +1,15 @@
--- 数学 の項目（property_types）とシリーズ
+-- 数学の項目（property_types）とシリーズ
 INSERT INTO property_types VALUES (1001, '教科・科目', 1, '', 1, '教科・科目', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 1);
-INSERT INTO property_types VALUES (1002, '学年・教科', 1, '', 1, '学年・教科', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 2);
-INSERT INTO property_types VALUES (1003, '学校種', 3, '高校|中高一貫', 1, '学校種', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 3);
+INSERT INTO property_types VALUES (1002, '領域', 3, '物理|化学|生物|地学', 1, '領域', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 2);
+INSERT INTO property_types VALUES (1003, '学校種', 3, 'H|JH', 1, '学校種', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 3);
 INSERT INTO property_types VALUES (1004, '収録冊子（年度）', 1, '', 1, '年度', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 4);
-INSERT INTO property_types VALUES (1005, '収録冊子（分類）', 3, '', 1, '収録冊子（分類）', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 5);
-INSERT INTO property_types VALUES (1006, '収録冊子（名称）', 3, '', 1, '収録冊子（名称）', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 6);
+INSERT INTO property_types VALUES (1005, '収録冊子（分類）', 3, '教科書|問題集', 1, '収録冊子（分類）', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 5);
+INSERT INTO property_types VALUES (1006, '収録冊子（名称）', 3, 'TXSM1|TXSMA|SRSY1|SRSY1A', 1, '収録冊子（名称）', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 6);
 INSERT INTO property_types VALUES (1007, 'ページ', 1, '', 1, 'ページ', NULL, NULL, 6, 0, 1, 0, '', 0, 1, 7);
 INSERT INTO property_types VALUES (1008, '問題種', 1, '', 1, '問題種', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 8);
 INSERT INTO property_types VALUES (1010, '問題番号', 1, '', 1, '問題番号', NULL, NULL, 7, 0, 1, 0, '', 0, 1, 9);
-INSERT INTO property_types VALUES (1011, '学年', 3, '1年|2年|3年', 1, '学年', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 10);
-INSERT INTO property_types VALUES (1012, '著作権', 3, '', 1, '著作権', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 11);
+INSERT INTO property_types VALUES (1011, '学年・教科', 3, '数学Ⅰ|数学A', 1, '教科', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 10);
+INSERT INTO property_types VALUES (1012, '著作権', 3, '可|不可', 1, '著作権', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 11);
 INSERT INTO property_types VALUES (1016, '型', 1, '', 1, '型', NULL, NULL, 8, 1, 0, 0, '', 0, 1, 12);
 INSERT INTO property_types VALUES (1017, '章名', 3, '', 1, '章名', NULL, NULL, 2, 1, 0, 0, '', 0, 1, 13);
 INSERT INTO property_types VALUES (1018, '節名', 3, '', 1, '節名', NULL, NULL, 3, 1, 0, 0, '', 0, 1, 14);
@@ -20,7 +20,8 @@ INSERT INTO property_types VALUES (1025, '問題著作者', 1, '', 1, '問題著
 INSERT INTO property_types VALUES (1026, '著作権備考', 1, '', 1, '著作権備考', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 19);
 INSERT INTO property_types VALUES (1027, 'データ入力者', 1, '', 1, 'データ入力者', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 20);
 INSERT INTO property_types VALUES (1028, '図版・写真作成者', 1, '', 1, '図版・写真作成者', NULL, NULL, 0, 0, 0, 0, '', 0, 1, 21);
-INSERT INTO property_types VALUES (1030, '科目', 3, '', 1, '科目', NULL, NULL, 1, 1, 0, 0, '', 0, 1, 22);
-INSERT INTO series VALUES ('新編数学Ⅰ', 'H', 1, 1, '新編数学Ⅰ', '新編数学Ⅰ', 'TXh', 'SM1');
-INSERT INTO series VALUES ('新編数学A', 'H', 1, 2, '新編数学A', '新編数学A', 'TXh', 'SMA');
-INSERT INTO series VALUES ('システム数1代数', 'JH', 1, 3, 'システム数1代数', 'システム数学1 代数編', 'SR', 'SY1');
+INSERT INTO property_types VALUES (1030, '学年', 3, '', 1, '科目', NULL, NULL, 1, 1, 0, 0, '', 0, 1, 22);
+INSERT INTO series VALUES ('TXSM1', 'H', 1, 1, '新編数学Ⅰ', '新編数学Ⅰ', 'TXh', 'SM1');
+INSERT INTO series VALUES ('TXSMA', 'H', 1, 2, '新編数学A', '新編数学A', 'TXh', 'SMA');
+INSERT INTO series VALUES ('SRSY1', 'JH', 1, 3, 'システム数1テキスト', 'システム数学1 テキスト', 'TXh', 'SY1');
+INSERT INTO series VALUES ('SRSY1A', 'JH', 1, 4, 'システム数1代数編', 'システム数学1 代数編', 'SR', 'SY1A');

@@ -449,7 +449,7 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strFileName = fields[11];
+                strFileName = fields[12];
             }
 
             object retValue;
@@ -1116,8 +1116,15 @@ namespace CalriTix.MyClass
                 retVal = ClsDB.PropertySave(kyokaID, mondaiID, strPropertyID, strRes);
             }
 
+            // 領域
+            strPropertyID = GetTypeID(kyokaID, "領域");
+            if (strPropertyID != null)
+            {
+                retVal = ClsDB.PropertySave(kyokaID, mondaiID, strPropertyID, fields[1]);
+            }
+
             // 学校種
-            strRes = ConvertItemValue("学校種", fields[1]);
+            strRes = ConvertItemValue("学校種", fields[2]);
             if (strRes != null)
             {
                 strRes = strRes.Substring(2);
@@ -1130,7 +1137,7 @@ namespace CalriTix.MyClass
             }
 
             // 収録冊子（年度）
-            strRes = fields[2];
+            strRes = fields[3];
             strPropertyID = GetTypeID(kyokaID, "収録冊子（年度）");
             if (strPropertyID != null)
             {
@@ -1138,14 +1145,14 @@ namespace CalriTix.MyClass
             }
 
             // 収録冊子（分類）
-            strRes = ConvertItemValue("収録冊子（分類）", fields[3]);
+            strRes = ConvertItemValue("収録冊子（分類）", fields[4]);
             if (strRes != null)
             {
                 strRes = strRes.Substring(2);
             }
             else
             {
-                strRes = fields[3];
+                strRes = fields[4];
             }
             strPropertyID = GetTypeID(kyokaID, "収録冊子（分類）");
             if (strPropertyID != null)
@@ -1159,16 +1166,16 @@ namespace CalriTix.MyClass
             {
                 if (strGakkou == "JH")
                 {
-                    strMei = fields[3] + fields[4] + fields[5];
+                    strMei = fields[4] + fields[5] + fields[10];
                 }
                 else
                 {
-                    strMei = fields[3] + fields[4];
+                    strMei = fields[4] + fields[5];
                 }
             }
             else
             {
-                strMei = fields[4].Substring(5);
+                strMei = fields[5].Substring(5);
             }
 
             strPropertyID = GetTypeID(kyokaID, "収録冊子（名称）");
@@ -1181,14 +1188,14 @@ namespace CalriTix.MyClass
             // 学年・教科
             if (strKamoku == "M")
             {
-                strRes = ConvertItemValue("教科", fields[5]);
+                strRes = ConvertItemValue("教科", fields[10]);
                 if (strRes != null)
                 {
                     strRes = strRes.Substring(2);
                 }
                 else
                 {
-                    strRes = fields[5];
+                    strRes = fields[10];
                 }
                 strPropertyID = GetTypeID(kyokaID, "学年・教科");
                 if (strPropertyID != null)
@@ -1204,7 +1211,7 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strRes = fields[5];
+                strRes = fields[6];
             }
             strPropertyID = GetTypeID(kyokaID, "ページ");
             if (strPropertyID != null)
@@ -1224,8 +1231,8 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strSashi = fields[6];
-                strMui = fields[7];
+                strSashi = fields[7];
+                strMui = fields[8];
             }
 
             strRes = ConvertItemValue("問題種", strSashi);
@@ -1317,7 +1324,7 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strRes = fields[8];
+                strRes = fields[9];
             }
             string strStr = strRes;
             if (string.IsNullOrEmpty(strStr))
@@ -1349,7 +1356,7 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strRes = fields[9];
+                strRes = fields[10];
             }
             strPropertyID = GetTypeID(kyokaID, "学年");
             if (strPropertyID != null)
@@ -1364,7 +1371,7 @@ namespace CalriTix.MyClass
             }
             else
             {
-                strRes = ConvertItemValue("著作権", fields[10]);
+                strRes = ConvertItemValue("著作権", fields[11]);
             }
             if (strRes != null)
             {

@@ -918,6 +918,80 @@ namespace CalriTix.UserForms
 
         }
 
+        //追加項目（property_types の basic = 2）の入力コントロールを作る
+        private void MakeAddItemControl()
+        {
+            flowLayoutPanel2.Controls.Clear();
+
+            string strConnection = CalriTix.MyClass.ClsDB.GetConnectStringKyoka(strID);
+            DataSet ds = new DataSet("TuikaData");
+            DataTable dt = null;
+
+            using (SqlCeConnection cn = new SqlCeConnection(strConnection))
+            {
+                try
+                {
+                    cn.Open();
+                    SqlCeDataAdapter da = new SqlCeDataAdapter("SELECT * FROM property_types WHERE (basic = 2) ORDER BY sort", cn);
+                    da.Fill(ds, "Tuika");
+                    dt = ds.Tables["Tuika"];
+                }
+                catch (SqlCeException ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
+                finally
+                {
+                    if (cn != null) cn.Close();
+                }
+            }
+
+            foreach (DataRow dr in dt.Rows)
+            {
+                string strCode = dr["id"].ToString();
+
+                //ラベル（クリックで一括更新の対象にする）
+                Label label = new Label();
+                label.Text = dr["memo"].ToString();
+                label.Tag = strCode;
+                label.AutoSize = true;
+                label.Click += new System.EventHandler(myLabels2_Click);
+                flowLayoutPanel2.Controls.Add(label);
+
+                switch (dr["input_method"].ToString())
+                {
+                    case "1":
+                        TextBox textBox = new TextBox();
+                        textBox.Tag = strCode;
+                        textBox.Size = new Size(160, 19);
+                        flowLayoutPanel2.Controls.Add(textBox);
+                        break;
+
+                    case "2":
+                        FlowLayoutPanel flowPanel = new FlowLayoutPanel();
+                        flowPanel.AutoSize = true;
+                        foreach (string strOption in dr["input_option"].ToString().Split('|'))
+                        {
+                            RadioButton radioButton = new RadioButton();
+                            radioButton.Text = strOption;
+                            radioButton.Tag = strCode;
+                            radioButton.AutoSize = true;
+                            flowPanel.Controls.Add(radioButton);
+                        }
+                        flowLayoutPanel2.Controls.Add(flowPanel);
+                        break;
+
+                    case "4":
+                        CheckBox checkBox = new CheckBox();
+                        checkBox.Tag = strCode;
+                        checkBox.AutoSize = true;
+                        flowLayoutPanel2.Controls.Add(checkBox);
+                        break;
+                }
+            }
+        }
+
         //追加プロパティにフィールドの値をセットする
         private void MakeAddItems(string strKoumoku, string strValue)
         {
@@ -1115,6 +1189,7 @@ namespace CalriTix.UserForms
                 //カテゴリをデータベースから読み込む
                 MakeTreeView();
                 MakeDataGrid();
+                MakeAddItemControl();
                 LoadFlag = false;
 
                 if (dataGridView1.RowCount > 0)
@@ -1124,7 +1199,7 @@ namespace CalriTix.UserForms
 
                     try
                     {
-                        MondaiDisp(dataGridView1.Rows[0].Cells[0].Value.ToString());
+                        MondaiDisp(dataGridView1.Rows[0].Cells[1].Value.ToString());
                     }
                     catch { }
                 }

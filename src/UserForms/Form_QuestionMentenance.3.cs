@@ -261,7 +261,7 @@ namespace CalriTix.UserForms
                 string fn = ClsDB.GetSettings("TempFolder") + "\\Temp_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".png";
                 File.Copy(tfn, fn, true);
 
-                this.pictureBox1.Image = Image.FromFile(fn);
+                this.pictureBox1.Image = Image.FromFile(fn.Replace('\\', Path.DirectorySeparatorChar));
             }
             catch
             {

@@ -1020,6 +1020,8 @@ namespace CalriTix.UserForms
                     MessageBox.Show("問題　" + strMondai + "　でDB登録エラーが発生しました！");
                     return -1;
                 }
+                //プロパティ値の登録
+                iRet = ClsDB.ExcelPropertySave(strID, strBuff, fields);
                 //問題リストへの登録
                 if (strID.Length > 0)
                 {
@@ -1030,8 +1032,6 @@ namespace CalriTix.UserForms
                         return -1;
                     }
                 }
-                //プロパティ値の登録
-                iRet = ClsDB.ExcelPropertySave(strID, strBuff, fields);
 
                 //ファイルのコピー
                 int icnt1 = CopyFiles(strID, strBuff, strQid, wpath);

@@ -519,7 +519,7 @@ namespace CalriTix.UserForms
                         }
                     }
 
-                    keyid = "";
+                    keyid = dtSeries.Rows[i]["keyid"].ToString();
                     btName = keyid;
 
                     this.seriesChekBoxes[i] = new CheckBox();

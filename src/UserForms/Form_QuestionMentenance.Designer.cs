@@ -35,7 +35,7 @@ namespace CalriTix.UserForms
             if (dbID != inportID)
             {
                 //コピー先
-                string dbPathName = ClsDB.GetPathName(kyokaID, "question", true);
+                string dbPathName = ClsDB.GetPathName(kyokaID, "question", false);
                 string dbFilePathName = dbDirectoryName;
 
                 dbFilePathName = dbPathName + "\\" + dbFilePathName;
@@ -73,7 +73,7 @@ namespace CalriTix.UserForms
                 try
                 {
                     //コピー先
-                    string dbPathName = ClsDB.GetPathName(kyokaID, "question", true);
+                    string dbPathName = ClsDB.GetPathName(kyokaID, "question", false);
                     string dbFilePathName = dbDirectoryName;
 
                     dbFilePathName = dbPathName + "\\" + dbFilePathName;
@@ -453,6 +453,21 @@ namespace CalriTix.UserForms
             Globals.ThisAddIn.Application.ActiveDocument.Saved = false;
 
         }
+        //選択した問題を Word で開き、改編して登録するための作成パネルを付ける
+        private void buttonOpenWord_Click(object sender, EventArgs e)
+        {
+            if (dataGridView1.CurrentRow == null)
+            {
+                return;
+            }
+            MakeWord(dataGridView1.CurrentRow.Cells[1].Value.ToString());
+
+            UserControl_MakeQuestion uc = new UserControl_MakeQuestion();
+            uc.SetTitle(dataGridView1.CurrentRow.Cells[2].Value.ToString());
+            uc.SetPanelName(Ribbon.AddPane("問題", Path.GetFileNameWithoutExtension(Globals.ThisAddIn.CurrentDocName), uc));
+            Globals.ThisAddIn.userControlMakeQuestion = uc;
+        }
+
         private void radioGakkoH_CheckedChanged(object sender, EventArgs e)
         {
             RadioButton radioButton = sender as RadioButton;
@@ -1220,6 +1235,7 @@ namespace CalriTix.UserForms
             this.buttonOpenWord.TabIndex = 0;
             this.buttonOpenWord.Text = "Wordで開く";
             this.buttonOpenWord.UseVisualStyleBackColor = true;
+            this.buttonOpenWord.Click += new System.EventHandler(this.buttonOpenWord_Click);
             // 
             // buttonWordUpdate
             // 

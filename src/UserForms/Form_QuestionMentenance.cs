@@ -214,6 +214,7 @@ namespace CalriTix.UserForms
             //コントロールを作成
             MakeTreeView();
             MakeDataGrid();
+            MakeAddItemControl();
             LoadFlag = false;
 
             if (dataGridView1.RowCount > 0)
