@@ -433,6 +433,7 @@ namespace CalriTix.UserForms
                     dbArry.Add("input_option", "");
                     
                 }
+                dbArry["input_method"] = this.comboBoxKeisiki.Text;
             }
 
             if (sw == 1)
@@ -782,11 +783,15 @@ namespace CalriTix.UserForms
                         string value = pair.Value;
                         if (key == "input_option")
                         {
-                            value = value.Replace("\r", "|").Replace("\n", "");
+                            value = value.Replace("\r\n", "|").Replace("\n", "|");
                             if (value.LastIndexOf("|") == value.Length - 1)
                             {
                                 value = value.Substring(0, value.Length - 1);
                             }
+                        }
+                        if (key == "input_method")
+                        {
+                            value = new string[] { "1", "2", "4" }[comboBoxKeisiki.SelectedIndex];
                         }
                         if (key == "input_method" || key == "distribution" || key == "sort")
                         {
@@ -1021,7 +1026,7 @@ namespace CalriTix.UserForms
                     return -9;
                 }
                 strSentaku = textBoxSentaku.Text;
-                strSentaku = strSentaku.Replace("\r", "|").Replace("\n", "");
+                strSentaku = strSentaku.Replace("\r\n", "|").Replace("\n", "|");
                 if (strSentaku.LastIndexOf("|") == strSentaku.Length - 1)
                 {
                     strSentaku = strSentaku.Substring(0, strSentaku.Length - 1);
