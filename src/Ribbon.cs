@@ -104,10 +104,11 @@ namespace CalriTix
         }
 
         /// <summary>
-        /// 文書を開き、新規文書名（"新規問題_1" など）で一時フォルダに保存する
+        /// 作業中の値を消してから文書を開き、新規文書名（"新規問題_1" など）で一時フォルダに保存する
         /// </summary>
         internal static string MakeDocument(string strBunrui, string strPath)
         {
+            Globals.ThisAddIn.HensuClear();
             Word.Document doc = OpenDocument(strPath);
 
             string docName = ClsWord.GetNewDocumentName(strBunrui);

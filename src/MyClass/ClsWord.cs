@@ -377,6 +377,11 @@ namespace CalriTix.MyClass
                 string tmpFlg = "マイデータ";
                 string kyokaID = pObj.GetKyokaID();
                 string docTitle = pObj.GetTitle(); //★mカンマは入らないはず★
+                if (docTitle.Length == 0)
+                {
+                    MessageBox.Show("タイトルを入力してください！", "確認");
+                    return -9;
+                }
                 string pTitle = docTitle + "_" + currentDateTime.ToString("yyyyMMdd-HHmmss") + ".docx";
 
                 string printID = ClsDB.GetPrintID2(kyokaID, 2);

@@ -460,6 +460,7 @@ namespace CalriTix.UserForms
             {
                 return;
             }
+            Globals.ThisAddIn.HensuClear();
             MakeWord(dataGridView1.CurrentRow.Cells[1].Value.ToString());
 
             UserControl_MakeQuestion uc = new UserControl_MakeQuestion();

@@ -46,12 +46,17 @@ namespace CalriTix.UserForms
         //カテゴリの選択
         private void buttonCategory_Click(object sender, EventArgs e)
         {
+            //選択したノードは画面を閉じる前に読む（閉じると選択が消える環境がある）
             Form_CategoryChange frm = new Form_CategoryChange();
-            if (frm.ShowDialog() == DialogResult.OK)
+            frm.FormClosing += (s, ev) =>
             {
-                textBoxCategory.Text = frm.StrCategory;
-                Globals.ThisAddIn.PrintCategry = frm.StrTag;
-            }
+                if (frm.DialogResult == DialogResult.OK)
+                {
+                    textBoxCategory.Text = frm.StrCategory;
+                    Globals.ThisAddIn.PrintCategry = frm.StrTag;
+                }
+            };
+            frm.ShowDialog();
         }
 
         public string GetKyokaID()
