@@ -22,19 +22,7 @@ namespace CalriTix.UserForms
         {
             strKyokaID = ClsDB.GetKyokaID();
 
-            comboBoxTemplate.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 1);
-            comboBoxTemplate.DisplayMember = "title";
-            comboBoxNameQ.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameQ.DisplayMember = "title";
-            comboBoxNameA.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameA.DisplayMember = "title";
-            comboBoxNameC.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameC.DisplayMember = "title";
-
-            //コラムは理科のみ
-            label7.Visible = (strKyokaID == "Science");
-            comboBoxNameC.Visible = (strKyokaID == "Science");
-
+            UserControl_MakePrint.SetTemplateNames(strKyokaID, comboBoxTemplate, comboBoxNameQ, comboBoxNameA, comboBoxNameC, label7);
             dataGridView1.DataSource = ClsDB.GetPrintDataSetGrid(strKyokaID, "ment");
         }
 

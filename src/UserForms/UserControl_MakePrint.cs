@@ -20,19 +20,7 @@ namespace CalriTix.UserForms
         {
             strKyokaID = ClsDB.GetKyokaID();
 
-            //書式と名前欄
-            comboBoxTemplate.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 1);
-            comboBoxTemplate.DisplayMember = "title";
-            comboBoxNameQ.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameQ.DisplayMember = "title";
-            comboBoxNameA.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameA.DisplayMember = "title";
-            comboBoxNameC.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
-            comboBoxNameC.DisplayMember = "title";
-
-            //コラムは理科のみ
-            label7.Visible = (strKyokaID == "Science");
-            comboBoxNameC.Visible = (strKyokaID == "Science");
+            SetTemplateNames(strKyokaID, comboBoxTemplate, comboBoxNameQ, comboBoxNameA, comboBoxNameC, label7);
 
             //登録先（マイプリントのフォルダ）
             string strPath = ClsDB.GetSettings("RootFolder") + "\\" + strKyokaID + "\\print_directory.xml";
@@ -41,6 +29,22 @@ namespace CalriTix.UserForms
             treeView_Folder.Nodes.Add(xml.TNode);
             treeView_Folder.ExpandAll();
             treeView_Folder.SelectedNode = treeView_Folder.Nodes[0];
+        }
+
+        /// <summary>
+        /// 書式と名前欄（問題・解答・コラム）の選択肢を入れる。コラムは理科のみ
+        /// </summary>
+        internal static void SetTemplateNames(string strKyokaID, ComboBox template, ComboBox nameQ, ComboBox nameA, ComboBox nameC, Label labelC)
+        {
+            template.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 1);
+            template.DisplayMember = "title";
+            foreach (ComboBox names in new ComboBox[] { nameQ, nameA, nameC })
+            {
+                names.DataSource = ClsDB.GetDataSetTemplates(strKyokaID, 2);
+                names.DisplayMember = "title";
+            }
+            labelC.Visible = (strKyokaID == "Science");
+            nameC.Visible = (strKyokaID == "Science");
         }
 
         //カテゴリの選択

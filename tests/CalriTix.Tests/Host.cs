@@ -151,6 +151,19 @@ namespace CalriTix.Tests
             Run(() => Window.Controls.OfType<ToolStrip>().First().Items[id].PerformClick());
         }
 
+        /// <summary>Clicks a ribbon button and returns the form it opened.</summary>
+        public static T Open<T>(string ribbonId) where T : Form
+        {
+            ClickRibbon(ribbonId);
+            return Run(() => System.Windows.Forms.Application.OpenForms.OfType<T>().Last());
+        }
+
+        /// <summary>Clicks a button of a form or pane.</summary>
+        public static void Click(Control parent, string button)
+        {
+            Run(() => Find<Button>(parent, button).PerformClick());
+        }
+
         /// <summary>Types the texts into the active document's sections, adding sections as a user would.</summary>
         public static void TypeSections(params string[] texts)
         {

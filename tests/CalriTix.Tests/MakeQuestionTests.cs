@@ -34,7 +34,7 @@ namespace CalriTix.Tests
             UserControl_MakeQuestion uc = NewQuestion("一次式の計算", "数学Ⅰ", "標準", "次の式を計算せよ。\r(1) 3x+2x", "(1) 5x");
 
             Host.Answer("Yes", "OK");
-            Host.Run(() => Host.Find<Button>(uc, "button_DBSave").PerformClick());
+            Host.Click(uc, "button_DBSave");
 
             Assert.Equal(new[] { "確認: データベースに登録しますか？", ": 問題をデータベースに登録しました！" }, Host.TakeMessages());
             Assert.Equal("200001|一次式の計算|1|マイデータ|", Host.Sql("Math", "select id, title, category_code, my_flg, uppdate from questions"));
@@ -111,7 +111,7 @@ namespace CalriTix.Tests
             Host.Sql("Math", "drop table GridTbl");
 
             Host.Answer("Yes", "OK", "OK", "OK");
-            Host.Run(() => Host.Find<Button>(uc, "button_DBSave").PerformClick());
+            Host.Click(uc, "button_DBSave");
 
             string[] messages = Host.TakeMessages();
             Assert.Equal(": DB再構築時にエラーが発生しました！", messages[2]);
@@ -149,7 +149,7 @@ namespace CalriTix.Tests
             File.Delete(target);
 
             Host.Answer(Host.FileDialog(target), "OK");
-            Host.Run(() => Host.Find<Button>(uc, "buttonSaveAs").PerformClick());
+            Host.Click(uc, "buttonSaveAs");
 
             Assert.Equal(": Word文書として保存しました。", Host.TakeMessages().Last());
             Assert.Contains("保存する本文", File.ReadAllText(target));

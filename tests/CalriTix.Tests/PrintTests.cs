@@ -105,11 +105,10 @@ namespace CalriTix.Tests
             Directory.CreateDirectory(Host.Root + "/Math/prints/0000");
             File.WriteAllText(Host.Root + "/Math/prints/0000/100001.docx", "<StandInDocument><Section><Header /><Text>元のプリント</Text></Section></StandInDocument>");
 
-            Host.ClickRibbon("buttonPrintMentenance");
-            Form_PrintMentenance form = Host.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Form_PrintMentenance>().Last());
+            Form_PrintMentenance form = Host.Open<Form_PrintMentenance>("buttonPrintMentenance");
             Assert.Equal("収録プリント.docx", form.GetFileName());
             Assert.Equal("5", form.GetCategoryCode());
-            Host.Run(() => Host.Find<Button>(form, "buttonOpen").PerformClick());
+            Host.Click(form, "buttonOpen");
             Assert.Equal("100001.docx", Host.App.ActiveDocument.Name);
             Assert.Equal("元のプリント", Host.App.ActiveDocument.Sections[1].Range.Text);
             UserControl_UpdatePrint pane = (UserControl_UpdatePrint)Host.AddIn.CustomTaskPanes[0].Control;
@@ -117,7 +116,7 @@ namespace CalriTix.Tests
             // 上書き: 文書だけ
             Host.Run(() => Host.TypeSections("直したプリント"));
             Host.Answer("Yes", "OK");
-            Host.Run(() => Host.Find<Button>(pane, "buttonSave").PerformClick());
+            Host.Click(pane, "buttonSave");
             Assert.Equal(": プリントを保存しました！", Host.TakeMessages().Last());
             Assert.Contains("直したプリント", File.ReadAllText(Host.Root + "/Math/prints/0000/100001.docx"));
             Assert.Equal("2026-12-01 10:00:00", Host.Sql("Math", "select created from prints"));
@@ -129,14 +128,14 @@ namespace CalriTix.Tests
                 form.GetDataGrid().Rows.Add("100002", "");
             });
             Host.Answer("Yes", "OK");
-            Host.Run(() => Host.Find<Button>(pane, "buttonSave").PerformClick());
+            Host.Click(pane, "buttonSave");
             Assert.Equal(": プリントをデータベースに登録しました！", Host.TakeMessages().Last());
             Assert.Equal("100001|収録プリント|5|収録データ|収録プリント.docx", Host.Sql("Math", "select id, title, category_code, my_flg, filename from prints"));
             Assert.NotEqual("2026-12-01 10:00:00", Host.Sql("Math", "select created from prints"));
             Assert.Equal("1|100001\n2|100002", Host.Sql("Math", "select sort, question_id from print_list order by sort"));
 
             // 終了: 保存せずに閉じ、パネルを外す
-            Host.Run(() => Host.Find<Button>(pane, "buttonEnd").PerformClick());
+            Host.Click(pane, "buttonEnd");
             Assert.NotEqual("100001.docx", Host.App.ActiveDocument.Name);
             Assert.Equal(0, Host.AddIn.CustomTaskPanes.Count);
         }

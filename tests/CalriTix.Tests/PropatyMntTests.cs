@@ -16,11 +16,6 @@ namespace CalriTix.Tests
                 + "alter table GridTbl add K1031 nvarchar(300);");
         }
 
-        private static Form_PropatyMnt Open()
-        {
-            Host.ClickRibbon("buttonPropatyMnt");
-            return Host.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Form_PropatyMnt>().Last());
-        }
 
         // リストの項目をクリックする
         private static void Pick(Form form, string list, string name)
@@ -33,10 +28,6 @@ namespace CalriTix.Tests
             });
         }
 
-        private static void Click(Form form, string button)
-        {
-            Host.Run(() => Host.Find<Button>(form, button).PerformClick());
-        }
 
         // 一覧: 基本項目と追加項目を並べて1つを表示し、教科を切り替えると理科の項目になる
         [Fact]
@@ -44,7 +35,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddItem(4);
-            Form_PropatyMnt form = Open();
+            Form_PropatyMnt form = Host.Open<Form_PropatyMnt>("buttonPropatyMnt");
 
             Assert.Contains("難易度", Host.Run(() => Host.Find<ListBox>(form, "listBox1").Items.Cast<string>().ToArray()));
             Assert.Equal(new[] { "出典" }, Host.Run(() => Host.Find<ListBox>(form, "listBox2").Items.Cast<string>().ToArray()));
@@ -66,7 +57,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddItem(4);
-            Form_PropatyMnt form = Open();
+            Form_PropatyMnt form = Host.Open<Form_PropatyMnt>("buttonPropatyMnt");
             Pick(form, "listBox2", "出典");
 
             Host.Run(() =>
@@ -79,7 +70,7 @@ namespace CalriTix.Tests
                 Host.Find<TextBox>(form, "textBoxSeq").Text = "12";
             });
             Host.Answer("Yes", "OK");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
 
             Assert.Equal(": データベースに書き込みました！", Host.TakeMessages().Last());
             Assert.Equal("出典区分|2|教科書|問題集|教科書|1|1|1|12|12",
@@ -91,9 +82,9 @@ namespace CalriTix.Tests
         public void AddingAnItemAddsAGridColumnAndShowsUpInTheOtherForms()
         {
             Host.Reset();
-            Form_PropatyMnt form = Open();
+            Form_PropatyMnt form = Host.Open<Form_PropatyMnt>("buttonPropatyMnt");
 
-            Click(form, "buttonAddNew");
+            Host.Click(form, "buttonAddNew");
             Host.Run(() =>
             {
                 Host.Find<TextBox>(form, "textBoxName").Text = "出典";
@@ -101,13 +92,13 @@ namespace CalriTix.Tests
                 Host.Find<CheckBox>(form, "checkBoxHaifu").Checked = true;
             });
             Host.Answer("Yes", "OK");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
 
             Assert.Equal("1031|出典|1|4|2|1|1", Host.Sql("Math", "select id, name, input_method, auth, basic, regist, search from property_types where id = 1031"));
             Assert.Contains("K1031", Host.Sql("Math", "select name from pragma_table_info('GridTbl')"));
             Assert.Equal(new[] { "出典" }, Host.Run(() => Host.Find<ListBox>(form, "listBox2").Items.Cast<string>().ToArray()));
 
-            Form_QuestionMentenance mentenance = QuestionMentenanceTests.Open();
+            Form_QuestionMentenance mentenance = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             Assert.Equal("1031", Host.Run(() => Host.All<TextBox>(Host.Find<FlowLayoutPanel>(mentenance, "flowLayoutPanel2")).Single().Tag));
             UserControl_MakeQuestion pane = MakeQuestionTests.NewQuestion("出典つき", "数学Ⅰ", "易", "本文");
             Assert.NotNull(Host.Run(() => Host.ByTag<TextBox>(pane, "1031")));
@@ -120,11 +111,11 @@ namespace CalriTix.Tests
             Host.Reset();
             AddItem(4);
             Host.Sql("Math", "insert into property_values (question_id, type_id, value) values (100001, 1031, 'p.10')");
-            Form_PropatyMnt form = Open();
+            Form_PropatyMnt form = Host.Open<Form_PropatyMnt>("buttonPropatyMnt");
             Pick(form, "listBox2", "出典");
 
             Host.Answer("Yes", "OK");
-            Click(form, "buttonDelete");
+            Host.Click(form, "buttonDelete");
 
             Assert.Equal(": 削除しました！", Host.TakeMessages().Last());
             Assert.Equal("0|0", Host.Sql("Math", "select (select count(*) from property_types where id = 1031), (select count(*) from property_values where type_id = 1031)"));
@@ -138,19 +129,19 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddItem(1);
-            Form_PropatyMnt form = Open();
+            Form_PropatyMnt form = Host.Open<Form_PropatyMnt>("buttonPropatyMnt");
 
-            Click(form, "buttonAddNew");
+            Host.Click(form, "buttonAddNew");
             Host.Run(() => Host.Find<TextBox>(form, "textBoxName").Text = "");
             Host.Answer("Yes", "OK");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
             Host.Run(() => Host.Find<TextBox>(form, "textBoxName").Text = "難易度");
             Host.Answer("Yes", "OK");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
 
             Pick(form, "listBox2", "出典");
             Host.Answer("OK");
-            Click(form, "buttonDelete");
+            Host.Click(form, "buttonDelete");
 
             Assert.Equal(new[]
             {

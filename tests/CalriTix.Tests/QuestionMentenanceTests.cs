@@ -41,21 +41,12 @@ namespace CalriTix.Tests
             }
         }
 
-        internal static Form_QuestionMentenance Open()
-        {
-            Host.ClickRibbon("buttonQuestionMentenance");
-            return Host.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Form_QuestionMentenance>().Last());
-        }
 
         private static string[] Ids(Form form)
         {
             return Host.Run(() => Host.Find<DataGridView>(form, "dataGridView1").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value.ToString()).ToArray());
         }
 
-        private static void Click(Form form, string button)
-        {
-            Host.Run(() => Host.Find<Button>(form, button).PerformClick());
-        }
 
         // 一覧と教科の切替: 収録データを一覧し、理科に切り替えるとその先頭の問題を表示する（Cells[1] が ID）
         [Fact]
@@ -63,7 +54,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             Assert.Equal(new[] { "100001", "100002", "100003" }, Ids(form));
             Assert.Equal("一次関数のグラフ", Host.Run(() => Host.Find<TextBox>(form, "textBoxTitle").Text));
 
@@ -81,7 +72,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             TreeView tree = Host.Find<TreeView>(form, "treeView_Categories");
 
             Host.Run(() =>
@@ -101,22 +92,22 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             TextBox words = Host.Find<TextBox>(form, "textBox_TitleSearch");
 
             Host.Run(() => words.Text = "関数　グラフ");
-            Click(form, "button_Search");
+            Host.Click(form, "button_Search");
             Assert.Equal(new[] { "100001" }, Ids(form));
 
             Host.Run(() => words.Text = "グラフ,集合");
-            Click(form, "button_Search");
+            Host.Click(form, "button_Search");
             Assert.Equal(new[] { "100001", "100003" }, Ids(form));
 
             Host.Answer("OK", "OK");
             Host.Run(() => words.Text = "関数 グラフ,集合");
-            Click(form, "button_Search");
+            Host.Click(form, "button_Search");
             Host.Run(() => words.Text = "");
-            Click(form, "button_Search");
+            Host.Click(form, "button_Search");
             Assert.Equal(new[] { ": 「スペース」か「カンマ」のどちらか１つにしてください！", ": 検索文字列を入力してください！" }, Host.TakeMessages());
             Assert.Equal(new[] { "100001", "100003" }, Ids(form));
         }
@@ -127,7 +118,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             FlowLayoutPanel conditions = Host.Find<FlowLayoutPanel>(form, "flowLayoutPanel1");
 
             Host.Run(() =>
@@ -135,11 +126,11 @@ namespace CalriTix.Tests
                 Host.All<CheckBox>(conditions).First(c => (string)c.Tag == "1022" && c.Text == "標準").Checked = true;
                 Host.All<CheckBox>(conditions).First(c => (string)c.Tag == "1022" && c.Text == "難").Checked = true;
             });
-            Click(form, "buttonKensaku");
+            Host.Click(form, "buttonKensaku");
             Assert.Equal(new[] { "100001", "100002" }, Ids(form));
 
             Host.Run(() => Host.ByTag<TextBox>(conditions, "1007").Text = "5");
-            Click(form, "buttonKensaku");
+            Host.Click(form, "buttonKensaku");
             Assert.Equal(new[] { "100001" }, Ids(form));
 
             Host.Run(() =>
@@ -147,16 +138,16 @@ namespace CalriTix.Tests
                 Host.ByTag<TextBox>(conditions, "1007").Text = "";
                 Host.All<CheckBox>(conditions).First(c => c.Name == "TXSMA").Checked = true;
             });
-            Click(form, "buttonKensaku");
+            Host.Click(form, "buttonKensaku");
             Assert.Empty(Ids(form));
 
             // 中高一貫のシリーズ
             Host.Run(() => Host.All<RadioButton>(conditions).First(r => r.Text == "中高一貫").Checked = true);
             Host.Run(() => Host.All<CheckBox>(conditions).First(c => c.Name == "SRSY1").Checked = true);
-            Click(form, "buttonKensaku");
+            Host.Click(form, "buttonKensaku");
             Assert.Equal(new[] { "100002" }, Ids(form));
 
-            Click(form, "button_Clear");
+            Host.Click(form, "button_Clear");
             Assert.Equal(new[] { "100001", "100002", "100003" }, Ids(form));
             Assert.False(Host.Run(() => Host.All<CheckBox>(conditions).Any(c => (string)c.Tag == "1022" && c.Checked)));
         }
@@ -170,7 +161,7 @@ namespace CalriTix.Tests
             Host.Sql("Math", "insert into property_types (id, name, input_method, input_option, auth, memo, seq, regist, search, grid, basic, sort) values (1031, '出典', 1, '', 4, '出典', 0, 0, 0, 0, 2, 30);"
                 + "insert into property_types (id, name, input_method, input_option, auth, memo, seq, regist, search, grid, basic, sort) values (1032, '配布', 4, '', 4, '配布', 0, 0, 0, 0, 2, 31);"
                 + "alter table GridTbl add K1031 nvarchar(300); alter table GridTbl add K1032 nvarchar(300); update GridTbl set K1031 = '教科書p.10', K1032 = '1' where id = 100002;");
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
 
             Host.Run(() => grid.CurrentCell = grid[2, 1]);
@@ -190,14 +181,14 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             TextBox year = Host.Find<TextBox>(form, "textBoxK1004");
 
             Host.Answer("OK");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
             Host.Answer("OK");
             Host.Run(() => year.Text = "1999");
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
             Assert.Equal(new[] { ": データが変更されていません！", ": 年度が間違っています！" }, Host.TakeMessages());
 
             Host.Answer("Yes", "OK");
@@ -206,7 +197,7 @@ namespace CalriTix.Tests
                 year.Text = "2024";
                 Host.Find<TextBox>(form, "textBoxTitle").Text = "一次関数のグラフと式";
             });
-            Click(form, "buttonUpdate");
+            Host.Click(form, "buttonUpdate");
 
             Assert.Equal(": データベースを更新しました！", Host.TakeMessages().Last());
             Assert.Equal("一次関数のグラフと式|2024", Host.Sql("Math", "select title, K1004 from GridTbl where id = 100001"));
@@ -221,7 +212,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
 
             Host.Run(() =>
             {
@@ -231,7 +222,7 @@ namespace CalriTix.Tests
             });
             Assert.Equal(Color.Violet, Host.Run(() => Host.Find<TextBox>(form, "textBoxK1004").BackColor));
             Host.Answer("Yes", "OK");
-            Click(form, "buttonUpdateAll");
+            Host.Click(form, "buttonUpdateAll");
 
             Assert.Equal(": データベースを一括更新しました！", Host.TakeMessages().Last());
             Assert.Equal("2025\n2025\n2025", Host.Sql("Math", "select K1004 from GridTbl order by id"));
@@ -246,7 +237,7 @@ namespace CalriTix.Tests
             AddSample();
             File.WriteAllText(Host.Root + "/Math/questions/0000/100003-Que.xml", "<question/>");
             Host.Sql("Math", "insert into print_list (print_id, sort, question_id) values (100001, 1, 100001)");
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
 
             Host.Answer("OK");
@@ -268,7 +259,7 @@ namespace CalriTix.Tests
         private static void Csv(Form form, string button, string file)
         {
             Host.Answer(Host.FileDialog(file), "OK");
-            Click(form, button);
+            Host.Click(form, button);
         }
 
         // CSV: 書き出した数学・理科の CSV（cp932）を空にしたDBに読み込むと、問題・項目・ファイルが元どおりになる
@@ -282,7 +273,7 @@ namespace CalriTix.Tests
             Directory.CreateDirectory(dir);
             string math = Host.Sql("Math", "select " + Columns + " from GridTbl order by id");
             string science = Host.Sql("Science", "select " + Columns + " from GridTbl order by id");
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
 
             Host.Run(() => { foreach (DataGridViewRow r in grid.Rows) r.Cells[0].Value = true; });
@@ -317,14 +308,14 @@ namespace CalriTix.Tests
             Host.Reset();
             AddSample();
             using (Bitmap png = new Bitmap(40, 30)) png.Save(Host.Root + "/Math/questions/0000/100001-Que-0.png", System.Drawing.Imaging.ImageFormat.Png);
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             PictureBox picture = Host.Find<PictureBox>(form, "pictureBox1");
 
-            Click(form, "buttonPreview");
+            Host.Click(form, "buttonPreview");
             Assert.True(Host.Run(() => picture.Visible && picture.Image.Width == 40));
             Assert.Equal("問題データ表示", Host.Run(() => Host.Find<Button>(form, "buttonPreview").Text));
 
-            Click(form, "buttonPreview");
+            Host.Click(form, "buttonPreview");
             Assert.True(Host.Run(() => !picture.Visible && Host.Find<Panel>(form, "panelDB").Visible));
         }
 
@@ -337,11 +328,11 @@ namespace CalriTix.Tests
             MakeQuestionTests.NewQuestion("斜方投射", "物理基礎", "標準", "ボールを投げ上げた。", "解答欄: h =", "h = v^2/2g");
             Host.Answer("OK");
             Host.ClickRibbon("Save");
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             Host.Run(() => Host.Find<TextBox>(form, "textBox_TitleSearch").Text = "斜方");
-            Click(form, "button_Search");
+            Host.Click(form, "button_Search");
 
-            Click(form, "buttonOpenWord");
+            Host.Click(form, "buttonOpenWord");
 
             Assert.Equal("新規問題_2.docx", Host.App.ActiveDocument.Name);
             Assert.Equal(new[] { "ボールを投げ上げた。", "解答欄: h =", "h = v^2/2g" },
@@ -358,14 +349,14 @@ namespace CalriTix.Tests
             Host.Reset();
             AddSample();
             File.WriteAllText(Host.Root + "/Math/GridDisp.txt", "型|K1016|False|4\n");
-            Form_QuestionMentenance form = Open();
+            Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
 
-            Click(form, "button_Clear");
+            Host.Click(form, "button_Clear");
             Assert.True(Host.Run(() => grid.Columns["K1016"].Visible));
 
             Host.Sql(null, "insert into settings (name, value) values ('QuestionGridSave', 'ON')");
-            Click(form, "button_Clear");
+            Host.Click(form, "button_Clear");
             Assert.False(Host.Run(() => grid.Columns["K1016"].Visible));
         }
     }

@@ -16,11 +16,6 @@ namespace CalriTix.Tests
             Host.Sql("Math", "insert into " + table + " values (1001, '" + title + "', '{root}\\keirinkanHS\\Math\\" + folder + "\\" + title + ".docx', 1)");
         }
 
-        private static Form_Settings Open()
-        {
-            Host.ClickRibbon("buttonSettings");
-            return Host.Run(() => System.Windows.Forms.Application.OpenForms.OfType<Form_Settings>().Last());
-        }
 
         // タイトル入力の画面に答える
         private static Action<Form> Title(string title)
@@ -34,18 +29,14 @@ namespace CalriTix.Tests
 
         private static readonly Action<Form> CancelTitle = dialog => Host.Find<Button>(dialog, "button_Cancel").PerformClick();
 
-        private static void Click(Form form, string button)
-        {
-            Host.Run(() => Host.Find<Button>(form, button).PerformClick());
-        }
 
         // 新規の書式: タイトルを聞いて templates に保存し、一覧と表に載せる。プリント作成の書式にも出る
         [Fact]
         public void ANewTemplateIsSavedUnderItsTitleAndRecorded()
         {
             Host.Reset();
-            Form_Settings form = Open();
-            Click(form, "buttonNew1");
+            Form_Settings form = Host.Open<Form_Settings>("buttonSettings");
+            Host.Click(form, "buttonNew1");
             Assert.Equal("新規書式_1.docx", Host.App.ActiveDocument.Name);
             Host.Run(() => Host.TypeSections("A4縦の書式"));
 
@@ -69,8 +60,8 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddTemplate("names", "names", "氏名欄", "氏名：");
-            Form_Settings form = Open();
-            Click(form, "buttonOpen2");
+            Form_Settings form = Host.Open<Form_Settings>("buttonSettings");
+            Host.Click(form, "buttonOpen2");
             Assert.Equal("新規名前欄_1.docx", Host.App.ActiveDocument.Name);
             Assert.Equal("氏名：", Host.App.ActiveDocument.Sections[1].Range.Text);
             Host.Run(() => Host.TypeSections("組　番　氏名："));
@@ -89,8 +80,8 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddTemplate("templates", "templates", "A4縦", "元の書式");
-            Form_Settings form = Open();
-            Click(form, "buttonOpen1");
+            Form_Settings form = Host.Open<Form_Settings>("buttonSettings");
+            Host.Click(form, "buttonOpen1");
             Host.Run(() => Host.TypeSections("B5横の書式"));
 
             Host.Answer("No", "Yes", Title("B5横"));
@@ -109,15 +100,15 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddTemplate("templates", "templates", "A4縦", "元の書式");
-            Form_Settings form = Open();
-            Click(form, "buttonOpen1");
+            Form_Settings form = Host.Open<Form_Settings>("buttonSettings");
+            Host.Click(form, "buttonOpen1");
             Host.Run(() => Host.TypeSections("変えた書式"));
 
             Host.Answer("No", "No");
             Host.ClickRibbon("Save");
             Host.Answer("No", "Yes", CancelTitle);
             Host.ClickRibbon("Save");
-            Click(form, "buttonNew2");
+            Host.Click(form, "buttonNew2");
             Host.Answer(CancelTitle);
             Host.ClickRibbon("Save");
 
