@@ -71,7 +71,7 @@ namespace CalriTix.UserForms
 
         #endregion
 
-        private System.Windows.Forms.Label label1;
+        internal System.Windows.Forms.Label label1;
         private System.Windows.Forms.Button button_OK;
     }
 }
