@@ -4,6 +4,7 @@ CREATE TABLE repositories (code nvarchar(50) NOT NULL, title nvarchar(100), inst
 CREATE TABLE PropertyConv (id int NOT NULL, bunrui nvarchar(100) COLLATE NOCASE, kigo nvarchar(100) COLLATE NOCASE, value nvarchar(300) COLLATE NOCASE, code nvarchar(1));
 
 INSERT INTO settings (name, value, contents) VALUES ('CurrentKyoka', 'Math', '数学');
+INSERT INTO settings (name, value) VALUES ('QuestionGridSave', 'ON');
 
 INSERT INTO repositories VALUES ('Math', '数学', 1, '{root}\keirinkanHS\Math\questions', '{root}\keirinkanHS\Math\questions\MyData', '{root}\keirinkanHS\Math\prints', '{root}\keirinkanHS\Math\my_prints', '{root}\keirinkanHS\Math\images');
 INSERT INTO repositories VALUES ('Science', '理科', 1, '{root}\keirinkanHS\Science\questions', '{root}\keirinkanHS\Science\questions\MyData', '{root}\keirinkanHS\Science\prints', '{root}\keirinkanHS\Science\my_prints', '{root}\keirinkanHS\Science\images');

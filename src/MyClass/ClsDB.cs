@@ -1116,13 +1116,6 @@ namespace CalriTix.MyClass
                 retVal = ClsDB.PropertySave(kyokaID, mondaiID, strPropertyID, strRes);
             }
 
-            // 領域
-            strPropertyID = GetTypeID(kyokaID, "領域");
-            if (strPropertyID != null)
-            {
-                retVal = ClsDB.PropertySave(kyokaID, mondaiID, strPropertyID, fields[1]);
-            }
-
             // 学校種
             strRes = ConvertItemValue("学校種", fields[2]);
             if (strRes != null)

@@ -980,7 +980,14 @@ namespace CalriTix.MyClass
                             tmpFlg = "Que";
                             break;
                         case 2:
-                            tmpFlg = kyokaID == "Science" ? "Col" : "Ans";
+                            if (kyokaID == "Science")
+                            {
+                                tmpFlg = "Col";
+                            }
+                            else
+                            {
+                                tmpFlg = "Ans";
+                            }
                             break;
                         case 3:
                             tmpFlg = "Ans";

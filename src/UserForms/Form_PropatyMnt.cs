@@ -422,6 +422,7 @@ namespace CalriTix.UserForms
                 {
                     this.labelSentaku.Visible = false;
                     this.textBoxSentaku.Visible = false;
+                    this.textBoxSentaku.Text = "";
                     if(input_method == "4")
                     {
                         this.comboBoxKeisiki.SelectedIndex = 2;
@@ -791,7 +792,18 @@ namespace CalriTix.UserForms
                         }
                         if (key == "input_method")
                         {
-                            value = new string[] { "1", "2", "4" }[comboBoxKeisiki.SelectedIndex];
+                            if (comboBoxKeisiki.SelectedIndex == 0)
+                            {
+                                value = "1";
+                            }
+                            else if (comboBoxKeisiki.SelectedIndex == 1)
+                            {
+                                value = "2";
+                            }
+                            else
+                            {
+                                value = "4";
+                            }
                         }
                         if (key == "input_method" || key == "distribution" || key == "sort")
                         {

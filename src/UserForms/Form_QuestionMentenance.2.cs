@@ -267,6 +267,15 @@ namespace CalriTix.UserForms
 
         }
 
+        //フォームを閉じるとき、データグリッドの表示設定を保存
+        private void Form_QuestionMentenance_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (CalriTix.MyClass.ClsDB.GetSettings("QuestionGridSave") == "ON")
+            {
+                SaveGridDisp();
+            }
+        }
+
 
         //行が変わったとき発動
         //列の移動でもここに来るので

@@ -332,7 +332,7 @@ namespace CalriTix.UserForms
                         int icnt1 = ClsDB.DeleteQuestionList(strID, strQid);
 
                         int jRow = dataGridView1.RowCount;
-                        dataGridView1.Rows.RemoveAt(dataGridView1.CurrentRow.Index);
+                        ((DataRowView)dataGridView1.CurrentRow.DataBoundItem).Delete();
                         if (jRow > 1)
                         {
                             int idx = dataGridView1.CurrentRow.Index;

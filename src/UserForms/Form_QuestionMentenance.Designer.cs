@@ -885,8 +885,6 @@ namespace CalriTix.UserForms
             this.問題削除ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.panelA = new System.Windows.Forms.Panel();
             this.buttonOpenWord = new System.Windows.Forms.Button();
-            this.buttonWordUpdate = new System.Windows.Forms.Button();
-            this.checkBoxNew = new System.Windows.Forms.CheckBox();
             this.buttonCsvIn = new System.Windows.Forms.Button();
             this.buttonCsvOut = new System.Windows.Forms.Button();
             this.buttonPreview = new System.Windows.Forms.Button();
@@ -894,15 +892,6 @@ namespace CalriTix.UserForms
             this.buttonAllSel = new System.Windows.Forms.Button();
             this.buttonAllClear = new System.Windows.Forms.Button();
             this.buttonListAdd = new System.Windows.Forms.Button();
-            this.buttonListClear = new System.Windows.Forms.Button();
-            this.buttonDispMondai = new System.Windows.Forms.Button();
-            this.label18 = new System.Windows.Forms.Label();
-            this.textBoxFolder = new System.Windows.Forms.TextBox();
-            this.buttonFolderSel = new System.Windows.Forms.Button();
-            this.label19 = new System.Windows.Forms.Label();
-            this.textBoxDownLoadCode = new System.Windows.Forms.TextBox();
-            this.buttonMakeDownload = new System.Windows.Forms.Button();
-            this.buttonMakeDownLoadSet = new System.Windows.Forms.Button();
             this.dataGridView2 = new System.Windows.Forms.DataGridView();
             this.panelDB = new System.Windows.Forms.Panel();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -963,10 +952,8 @@ namespace CalriTix.UserForms
             this.buttonUpdate = new System.Windows.Forms.Button();
             this.buttonUpdateAll = new System.Windows.Forms.Button();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
-            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
-            this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
@@ -1186,6 +1173,7 @@ namespace CalriTix.UserForms
             // 
             this.dataGridView1.AllowUserToAddRows = false;
             this.dataGridView1.AllowUserToDeleteRows = false;
+            this.dataGridView1.AllowUserToOrderColumns = true;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.ContextMenuStrip = this.contextMenuStrip1;
             this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -1219,8 +1207,6 @@ namespace CalriTix.UserForms
             this.panelA.Controls.Add(this.buttonPreview);
             this.panelA.Controls.Add(this.buttonCsvOut);
             this.panelA.Controls.Add(this.buttonCsvIn);
-            this.panelA.Controls.Add(this.checkBoxNew);
-            this.panelA.Controls.Add(this.buttonWordUpdate);
             this.panelA.Controls.Add(this.buttonOpenWord);
             this.panelA.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panelA.Location = new System.Drawing.Point(0, 234);
@@ -1237,25 +1223,6 @@ namespace CalriTix.UserForms
             this.buttonOpenWord.Text = "Wordで開く";
             this.buttonOpenWord.UseVisualStyleBackColor = true;
             this.buttonOpenWord.Click += new System.EventHandler(this.buttonOpenWord_Click);
-            // 
-            // buttonWordUpdate
-            // 
-            this.buttonWordUpdate.Location = new System.Drawing.Point(110, 3);
-            this.buttonWordUpdate.Name = "buttonWordUpdate";
-            this.buttonWordUpdate.Size = new System.Drawing.Size(100, 26);
-            this.buttonWordUpdate.TabIndex = 1;
-            this.buttonWordUpdate.Text = "Word更新";
-            this.buttonWordUpdate.UseVisualStyleBackColor = true;
-            // 
-            // checkBoxNew
-            // 
-            this.checkBoxNew.AutoSize = true;
-            this.checkBoxNew.Location = new System.Drawing.Point(216, 8);
-            this.checkBoxNew.Name = "checkBoxNew";
-            this.checkBoxNew.Size = new System.Drawing.Size(48, 16);
-            this.checkBoxNew.TabIndex = 2;
-            this.checkBoxNew.Text = "新規";
-            this.checkBoxNew.UseVisualStyleBackColor = true;
             // 
             // buttonCsvIn
             // 
@@ -1290,15 +1257,6 @@ namespace CalriTix.UserForms
             // panelB
             // 
             this.panelB.Controls.Add(this.dataGridView2);
-            this.panelB.Controls.Add(this.buttonMakeDownLoadSet);
-            this.panelB.Controls.Add(this.buttonMakeDownload);
-            this.panelB.Controls.Add(this.textBoxDownLoadCode);
-            this.panelB.Controls.Add(this.label19);
-            this.panelB.Controls.Add(this.buttonFolderSel);
-            this.panelB.Controls.Add(this.textBoxFolder);
-            this.panelB.Controls.Add(this.label18);
-            this.panelB.Controls.Add(this.buttonDispMondai);
-            this.panelB.Controls.Add(this.buttonListClear);
             this.panelB.Controls.Add(this.buttonListAdd);
             this.panelB.Controls.Add(this.buttonAllClear);
             this.panelB.Controls.Add(this.buttonAllSel);
@@ -1338,83 +1296,6 @@ namespace CalriTix.UserForms
             this.buttonListAdd.Text = "リスト追加";
             this.buttonListAdd.UseVisualStyleBackColor = true;
             this.buttonListAdd.Click += new System.EventHandler(this.buttonListAdd_Click);
-            // 
-            // buttonListClear
-            // 
-            this.buttonListClear.Location = new System.Drawing.Point(206, 3);
-            this.buttonListClear.Name = "buttonListClear";
-            this.buttonListClear.Size = new System.Drawing.Size(70, 26);
-            this.buttonListClear.TabIndex = 3;
-            this.buttonListClear.Text = "リスト消去";
-            this.buttonListClear.UseVisualStyleBackColor = true;
-            // 
-            // buttonDispMondai
-            // 
-            this.buttonDispMondai.Location = new System.Drawing.Point(280, 3);
-            this.buttonDispMondai.Name = "buttonDispMondai";
-            this.buttonDispMondai.Size = new System.Drawing.Size(70, 26);
-            this.buttonDispMondai.TabIndex = 4;
-            this.buttonDispMondai.Text = "問題表示";
-            this.buttonDispMondai.UseVisualStyleBackColor = true;
-            // 
-            // label18
-            // 
-            this.label18.AutoSize = true;
-            this.label18.Location = new System.Drawing.Point(356, 10);
-            this.label18.Name = "label18";
-            this.label18.Size = new System.Drawing.Size(29, 12);
-            this.label18.TabIndex = 5;
-            this.label18.Text = "保存先";
-            // 
-            // textBoxFolder
-            // 
-            this.textBoxFolder.Location = new System.Drawing.Point(398, 6);
-            this.textBoxFolder.Name = "textBoxFolder";
-            this.textBoxFolder.Size = new System.Drawing.Size(150, 19);
-            this.textBoxFolder.TabIndex = 6;
-            // 
-            // buttonFolderSel
-            // 
-            this.buttonFolderSel.Location = new System.Drawing.Point(552, 3);
-            this.buttonFolderSel.Name = "buttonFolderSel";
-            this.buttonFolderSel.Size = new System.Drawing.Size(40, 26);
-            this.buttonFolderSel.TabIndex = 7;
-            this.buttonFolderSel.Text = "参照";
-            this.buttonFolderSel.UseVisualStyleBackColor = true;
-            // 
-            // label19
-            // 
-            this.label19.AutoSize = true;
-            this.label19.Location = new System.Drawing.Point(598, 10);
-            this.label19.Name = "label19";
-            this.label19.Size = new System.Drawing.Size(29, 12);
-            this.label19.TabIndex = 8;
-            this.label19.Text = "コード";
-            // 
-            // textBoxDownLoadCode
-            // 
-            this.textBoxDownLoadCode.Location = new System.Drawing.Point(636, 6);
-            this.textBoxDownLoadCode.Name = "textBoxDownLoadCode";
-            this.textBoxDownLoadCode.Size = new System.Drawing.Size(60, 19);
-            this.textBoxDownLoadCode.TabIndex = 9;
-            // 
-            // buttonMakeDownload
-            // 
-            this.buttonMakeDownload.Location = new System.Drawing.Point(700, 3);
-            this.buttonMakeDownload.Name = "buttonMakeDownload";
-            this.buttonMakeDownload.Size = new System.Drawing.Size(70, 26);
-            this.buttonMakeDownload.TabIndex = 10;
-            this.buttonMakeDownload.Text = "作成";
-            this.buttonMakeDownload.UseVisualStyleBackColor = true;
-            // 
-            // buttonMakeDownLoadSet
-            // 
-            this.buttonMakeDownLoadSet.Location = new System.Drawing.Point(774, 3);
-            this.buttonMakeDownLoadSet.Name = "buttonMakeDownLoadSet";
-            this.buttonMakeDownLoadSet.Size = new System.Drawing.Size(70, 26);
-            this.buttonMakeDownLoadSet.TabIndex = 11;
-            this.buttonMakeDownLoadSet.Text = "セット作成";
-            this.buttonMakeDownLoadSet.UseVisualStyleBackColor = true;
             // 
             // dataGridView2
             // 
@@ -2058,16 +1939,10 @@ namespace CalriTix.UserForms
             this.imageList1.Images.SetKeyName(0, "folder01-001.gif");
             this.imageList1.Images.SetKeyName(1, "folder01-011.gif");
             // 
-            // toolTip1
-            // 
-            // 
             // saveFileDialog1
             // 
             // 
             // openFileDialog1
-            // 
-            // 
-            // folderBrowserDialog1
             // 
             // 
             // Form_QuestionMentenance
@@ -2079,6 +1954,7 @@ namespace CalriTix.UserForms
             this.Name = "Form_QuestionMentenance";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "問題メンテナンス";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_QuestionMentenance_FormClosing);
             this.Load += new System.EventHandler(this.Form_QuestionMentenance_Load_1);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();

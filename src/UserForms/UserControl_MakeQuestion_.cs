@@ -698,14 +698,15 @@ namespace CalriTix.UserForms
             myComboBoxes = new ComboBox[propertyCount];
             myFlowPanels = new FlowLayoutPanel[propertyCount];
             myRadioButtons = new RadioButton[propertyCount, 10];
+            myChekBoxes = new CheckBox[propertyCount, 10];
 
             for (int i = 0; i < propertyCount; i++)
             {
                 string thisID = dtbl.Rows[i]["id"].ToString();
                 string inputMethod = dtbl.Rows[i]["input_method"].ToString();
 
-                //登録対象外と非表示（internal）の項目は作らない
-                if (dtbl.Rows[i]["regist"].ToString() != "1" || inputMethod == "4")
+                //登録対象外の項目は作らない
+                if (dtbl.Rows[i]["regist"].ToString() != "1")
                 {
                     continue;
                 }
@@ -751,6 +752,37 @@ namespace CalriTix.UserForms
                         myRadioButtons[i, j].Text = optionList[j];
                         myRadioButtons[i, j].UseVisualStyleBackColor = true;
                         myFlowPanels[i].Controls.Add(myRadioButtons[i, j]);
+                    }
+                    this.flowLayoutPanel1.Controls.Add(myFlowPanels[i]);
+                    this.flowLayoutPanel1.SetFlowBreak(myFlowPanels[i], true);
+                }
+
+                //チェックボックス（FlowLayoutPanelに格納）
+                if (inputMethod == "4")
+                {
+                    myFlowPanels[i] = new FlowLayoutPanel();
+                    myFlowPanels[i].Name = "myFlowPanel" + i.ToString();
+                    myFlowPanels[i].AutoSize = true;
+                    myFlowPanels[i].Tag = thisID;
+                    myFlowPanels[i].Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
+                    myFlowPanels[i].Anchor = AnchorStyles.None;
+
+                    //選択肢のない項目は、問題メンテナンスと同じくチェックで「1」
+                    string strOption = dtbl.Rows[i]["input_option"].ToString();
+                    if (strOption.Length == 0)
+                    {
+                        strOption = "1";
+                    }
+                    string[] optionList = strOption.Split('|');
+                    for (int j = 0; j < optionList.Length; j++)
+                    {
+                        myChekBoxes[i, j] = new CheckBox();
+                        myChekBoxes[i, j].AutoSize = true;
+                        myChekBoxes[i, j].Tag = thisID;
+                        myChekBoxes[i, j].Name = "myChekBoxes" + i.ToString() + "-" + j.ToString();
+                        myChekBoxes[i, j].Text = optionList[j];
+                        myChekBoxes[i, j].UseVisualStyleBackColor = true;
+                        myFlowPanels[i].Controls.Add(myChekBoxes[i, j]);
                     }
                     this.flowLayoutPanel1.Controls.Add(myFlowPanels[i]);
                     this.flowLayoutPanel1.SetFlowBreak(myFlowPanels[i], true);

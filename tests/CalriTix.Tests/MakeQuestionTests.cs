@@ -31,15 +31,18 @@ namespace CalriTix.Tests
         public void RegisteringThroughThePaneWritesTheQuestionItsPropertiesAndSectionFiles()
         {
             Host.Reset();
+            Host.Sql("Math", "insert into property_types (id, name, input_method, input_option, auth, memo, seq, regist, search, grid, basic, sort) values (1031, '図あり', 4, '', 4, '図あり', 30, 1, 1, 0, 2, 30);"
+                + "alter table GridTbl add K1031 nvarchar(300);");
             UserControl_MakeQuestion uc = NewQuestion("一次式の計算", "数学Ⅰ", "標準", "次の式を計算せよ。\r(1) 3x+2x", "(1) 5x");
+            Host.Run(() => Host.ByTag<CheckBox>(uc, "1031").Checked = true);
 
             Host.Answer("Yes", "OK");
             Host.Click(uc, "button_DBSave");
 
             Assert.Equal(new[] { "確認: データベースに登録しますか？", ": 問題をデータベースに登録しました！" }, Host.TakeMessages());
             Assert.Equal("200001|一次式の計算|1|マイデータ|", Host.Sql("Math", "select id, title, category_code, my_flg, uppdate from questions"));
-            Assert.Equal("1022|標準\n1030|数学Ⅰ", Host.Sql("Math", "select type_id, value from property_values where question_id = 200001 order by type_id"));
-            Assert.Equal("200001|一次式の計算|標準|数学Ⅰ", Host.Sql("Math", "select id, title, K1022, K1030 from GridTbl"));
+            Assert.Equal("1022|標準\n1030|数学Ⅰ\n1031|1", Host.Sql("Math", "select type_id, value from property_values where question_id = 200001 order by type_id"));
+            Assert.Equal("200001|一次式の計算|標準|数学Ⅰ|1", Host.Sql("Math", "select id, title, K1022, K1030, K1031 from GridTbl"));
             Assert.Contains("次の式を計算せよ。", File.ReadAllText(Host.Root + MyData + "200001-Que.xml"));
             Assert.Contains("(1) 5x", File.ReadAllText(Host.Root + MyData + "200001-Ans.xml"));
             Assert.True(File.Exists(Host.Root + "/TEMP/BACK/Math/Repository.sdf"));

@@ -44,6 +44,8 @@ namespace CalriTix.Tests
             Pick(form, "listBox1", "難易度");
             Assert.Equal("選択", Host.Run(() => Host.Find<ComboBox>(form, "comboBoxKeisiki").Text));
             Assert.Equal("易" + Environment.NewLine + "標準" + Environment.NewLine + "難" + Environment.NewLine, Host.Run(() => Host.Find<TextBox>(form, "textBoxSentaku").Text));
+            Pick(form, "listBox2", "出典");
+            Assert.Equal("", Host.Run(() => Host.Find<TextBox>(form, "textBoxSentaku").Text));
 
             Host.Run(() => Host.Find<ComboBox>(form, "comboBox_DataSelect").SelectedValue = "Science");
             Assert.Contains("単元名", Host.Run(() => Host.Find<ListBox>(form, "listBox1").Items.Cast<string>().ToArray()));

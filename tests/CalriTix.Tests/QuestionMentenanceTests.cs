@@ -235,7 +235,7 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             AddSample();
-            File.WriteAllText(Host.Root + "/Math/questions/0000/100003-Que.xml", "<question/>");
+            File.WriteAllText(Host.Root + "/Math/questions/0000/100002-Que.xml", "<question/>");
             Host.Sql("Math", "insert into print_list (print_id, sort, question_id) values (100001, 1, 100001)");
             Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
@@ -244,17 +244,17 @@ namespace CalriTix.Tests
             Host.Run(() => grid.ContextMenuStrip.Items[0].PerformClick());
             Assert.Equal(new[] { ": この問題は既にプリントに使用されているので削除できません！" }, Host.TakeMessages());
 
-            Host.Run(() => grid.CurrentCell = grid[2, 2]);
+            Host.Run(() => grid.CurrentCell = grid[2, 1]);
             Host.Answer("Yes", "Yes");
             Host.Run(() => grid.ContextMenuStrip.Items[0].PerformClick());
 
-            Assert.Equal(new[] { "100001", "100002" }, Ids(form));
-            Assert.Equal("0|0|0", Host.Sql("Math", "select (select count(*) from questions where id = 100003), (select count(*) from GridTbl where id = 100003), (select count(*) from property_values where question_id = 100003)"));
-            Assert.False(File.Exists(Host.Root + "/Math/questions/0000/100003-Que.xml"));
+            Assert.Equal(new[] { "100001", "100003" }, Ids(form));
+            Assert.Equal("0|0|0", Host.Sql("Math", "select (select count(*) from questions where id = 100002), (select count(*) from GridTbl where id = 100002), (select count(*) from property_values where question_id = 100002)"));
+            Assert.False(File.Exists(Host.Root + "/Math/questions/0000/100002-Que.xml"));
             Assert.True(File.Exists(Host.Root + "/Math/questions/0000/100001-Que.xml"));
         }
     
-        private const string Columns = "id, title, category_code, my_flg, filename, K1001, K1002, K1003, K1004, K1005, K1006, K1007, K1008, K1010, K1011, K1012, K1016, K1017, K1018, K1019, K1021, K1022, K1025, K1026, K1027, K1028, K1030";
+        private const string Columns = "id, title, category_code, my_flg, filename, K1001, K1003, K1004, K1005, K1006, K1007, K1008, K1010, K1011, K1012, K1016, K1017, K1018, K1019, K1021, K1022, K1025, K1026, K1027, K1028, K1030";
 
         private static void Csv(Form form, string button, string file)
         {
@@ -342,22 +342,28 @@ namespace CalriTix.Tests
             Assert.Equal("斜方投射_改編", pane.GetTitle());
         }
 
-        // 一覧の表示設定: QuestionGridSave が ON なら GridDisp.txt の列の表示と順を使う
+        // 一覧の表示設定: 閉じるときに列の表示と順を GridDisp.txt に書き、開き直してクリアでそれを使う
         [Fact]
-        public void TheSavedGridLayoutIsUsedWhenQuestionGridSaveIsOn()
+        public void TheGridLayoutIsSavedOnClosingAndUsedByClear()
         {
             Host.Reset();
             AddSample();
-            File.WriteAllText(Host.Root + "/Math/GridDisp.txt", "型|K1016|False|4\n");
             Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
-            DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
+            Host.Run(() =>
+            {
+                DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
+                grid.Columns["K1016"].Visible = false;
+                grid.Columns["K1022"].DisplayIndex = 3;
+                form.Close();
+            });
+            Assert.Contains("型|K1016|False|", File.ReadAllText(Host.Root + "/Math/GridDisp.txt"));
 
+            form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
+            DataGridView reopened = Host.Find<DataGridView>(form, "dataGridView1");
+            Assert.True(Host.Run(() => reopened.Columns["K1016"].Visible));
             Host.Click(form, "button_Clear");
-            Assert.True(Host.Run(() => grid.Columns["K1016"].Visible));
-
-            Host.Sql(null, "insert into settings (name, value) values ('QuestionGridSave', 'ON')");
-            Host.Click(form, "button_Clear");
-            Assert.False(Host.Run(() => grid.Columns["K1016"].Visible));
+            Assert.False(Host.Run(() => reopened.Columns["K1016"].Visible));
+            Assert.Equal(3, Host.Run(() => reopened.Columns["K1022"].DisplayIndex));
         }
     }
 }
