@@ -377,11 +377,6 @@ namespace CalriTix.MyClass
                 string tmpFlg = "マイデータ";
                 string kyokaID = pObj.GetKyokaID();
                 string docTitle = pObj.GetTitle(); //★mカンマは入らないはず★
-                if (docTitle.Length == 0)
-                {
-                    MessageBox.Show("タイトルを入力してください！", "確認");
-                    return -9;
-                }
                 string pTitle = docTitle + "_" + currentDateTime.ToString("yyyyMMdd-HHmmss") + ".docx";
 
                 string printID = ClsDB.GetPrintID2(kyokaID, 2);
@@ -461,13 +456,14 @@ namespace CalriTix.MyClass
 
                     //重複ファイル名(プリント)の削除処理
                     string retDelPrintID = ClsDB.GetPrintIDFromTitle(kyokaID, docTitle);
+                    string retDelDirectryCode = ClsDB.GetPrintDataSetGrid(kyokaID, retDelPrintID).Rows[0]["directory_code"].ToString();
                     int ret = ClsDB.DeletePrint(kyokaID, retDelPrintID);
                     int ret2 = ClsDB.DeletePrintList(kyokaID, retDelPrintID);
                     if (ret != 0 || ret2 != 0)
                     {
                         return -1;
                     }
-                    DeleteWord(kyokaID, retDelPrintID, retIsDuplicat, DirectryCode);
+                    DeleteWord(kyokaID, retDelPrintID, retIsDuplicat, retDelDirectryCode);
                     printID = retDelPrintID;
 
                     //印刷完了時にDB文書ファイルの更新処理を行う

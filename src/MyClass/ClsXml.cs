@@ -44,22 +44,13 @@ namespace CalriTix.MyClass
             return node;
         }
 
-        //ルート名の要素から下の（パス, 要素）を列挙する。パスは '\' 区切りでルート名から
-        private IEnumerable<KeyValuePair<string, XmlElement>> GetNodes(string rootName)
+        //ルートから下の（パス, 要素）を列挙する。パスは '\' 区切りでルート名から
+        private List<KeyValuePair<string, XmlElement>> GetNodes()
         {
             List<KeyValuePair<string, XmlElement>> list = new List<KeyValuePair<string, XmlElement>>();
             if (doc.DocumentElement != null)
             {
                 AddNodes(doc.DocumentElement, doc.DocumentElement.GetAttribute("Text"), list);
-            }
-            foreach (KeyValuePair<string, XmlElement> kv in list)
-            {
-                if (kv.Value.GetAttribute("Text") == rootName)
-                {
-                    List<KeyValuePair<string, XmlElement>> sub = new List<KeyValuePair<string, XmlElement>>();
-                    AddNodes(kv.Value, rootName, sub);
-                    return sub;
-                }
             }
             return list;
         }
@@ -78,15 +69,11 @@ namespace CalriTix.MyClass
         }
 
         /// <summary>
-        /// パス（'\' 区切り、ルート名から。ルート名は省略可）のコードを返す。ない場合は ""
+        /// パス（'\' 区切り、ルート名から）のコードを返す。ない場合は ""
         /// </summary>
         public string GetXmlTagID(string path, string rootName)
         {
-            if (path != rootName && !path.StartsWith(rootName + "\\"))
-            {
-                path = rootName + "\\" + path;
-            }
-            foreach (KeyValuePair<string, XmlElement> kv in GetNodes(rootName))
+            foreach (KeyValuePair<string, XmlElement> kv in GetNodes())
             {
                 if (kv.Key == path)
                 {
@@ -101,7 +88,7 @@ namespace CalriTix.MyClass
         /// </summary>
         public string GetXmlFullPath(string tagId, string rootName)
         {
-            foreach (KeyValuePair<string, XmlElement> kv in GetNodes(rootName))
+            foreach (KeyValuePair<string, XmlElement> kv in GetNodes())
             {
                 if (kv.Value.GetAttribute("Tag") == tagId)
                 {

@@ -26,10 +26,10 @@ namespace CalriTix.UserForms
             dataGridView1.DataSource = ClsDB.GetPrintDataSetGrid(strKyokaID, "ment");
         }
 
-        //選択したプリントの構成を表示
+        //選択したプリントの構成を表示（閉じるときは何もしない）
         private void dataGridView1_SelectionChanged(object sender, EventArgs e)
         {
-            if (dataGridView1.CurrentRow == null)
+            if (dataGridView1.CurrentRow == null || this.Disposing)
             {
                 return;
             }

@@ -45,22 +45,29 @@ namespace CalriTix.UserForms
             }
             labelC.Visible = (strKyokaID == "Science");
             nameC.Visible = (strKyokaID == "Science");
+            if (strKyokaID != "Science")
+            {
+                nameC.SelectedIndex = -1;
+            }
         }
 
         //カテゴリの選択
         private void buttonCategory_Click(object sender, EventArgs e)
         {
-            //選択したノードは画面を閉じる前に読む（閉じると選択が消える環境がある）
             Form_CategoryChange frm = new Form_CategoryChange();
-            frm.FormClosing += (s, ev) =>
-            {
-                if (frm.DialogResult == DialogResult.OK)
-                {
-                    textBoxCategory.Text = frm.StrCategory;
-                    Globals.ThisAddIn.PrintCategry = frm.StrTag;
-                }
-            };
+            frm.FormClosing += new FormClosingEventHandler(formCategoryChange_FormClosing);
             frm.ShowDialog();
+        }
+
+        //選択したノードは画面を閉じる前に読む（閉じると選択が消える環境がある）
+        private void formCategoryChange_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            Form_CategoryChange frm = (Form_CategoryChange)sender;
+            if (frm.DialogResult == DialogResult.OK)
+            {
+                textBoxCategory.Text = frm.StrCategory;
+                Globals.ThisAddIn.PrintCategry = frm.StrTag;
+            }
         }
 
         public string GetKyokaID()

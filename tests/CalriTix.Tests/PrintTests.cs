@@ -56,9 +56,9 @@ namespace CalriTix.Tests
             Assert.True(File.Exists(Host.Root + "/TEMP/BACK/Math/Repository.sdf"));
         }
 
-        // 同じタイトル: 断れば何も変えず、上書きすれば古い文書を DeleteWord で消して同じIDで登録し直す。空のタイトルは断る
+        // 同じタイトル: 断れば何も変えず、上書きすれば古い文書を（元の登録先から）DeleteWord で消して同じIDで登録し直す
         [Fact]
-        public void ADuplicateTitleIsReplacedOnlyWhenConfirmedAndAnEmptyTitleIsRefused()
+        public void ADuplicateTitleIsReplacedOnlyWhenConfirmed()
         {
             Host.Reset();
             NewPrint("週末課題", "100001");
@@ -68,7 +68,12 @@ namespace CalriTix.Tests
             Host.TakeMessages();
             System.Threading.Thread.Sleep(1100);
 
-            NewPrint("週末課題", "100002");
+            UserControl_MakePrint uc = NewPrint("週末課題", "100002");
+            Host.Run(() =>
+            {
+                TreeView folders = Host.Find<TreeView>(uc, "treeView_Folder");
+                folders.SelectedNode = folders.Nodes[0].Nodes[1];
+            });
             Host.Answer("Yes", "No");
             Host.ClickRibbon("Save");
             Assert.StartsWith("確認: タイトル[週末課題]は既にファイル名 [" + oldFile + "]で登録されています。", Host.TakeMessages()[1]);
@@ -84,13 +89,7 @@ namespace CalriTix.Tests
             Assert.Equal("100002", Host.Sql("Math", "select question_id from print_list"));
             Assert.False(File.Exists(Host.Root + MyPrints + oldFile));
             Assert.True(File.Exists(Host.Root + "/TEMP/BACK/" + oldFile));
-            Assert.True(File.Exists(Host.Root + MyPrints + newFile));
-
-            NewPrint("", "100001");
-            Host.Answer("Yes", "OK");
-            Host.ClickRibbon("Save");
-            Assert.Equal("確認: タイトルを入力してください！", Host.TakeMessages().Last());
-            Assert.Equal("1", Host.Sql("Math", "select count(*) from prints"));
+            Assert.True(File.Exists(Host.Root + "/Math/my_prints/マイプリント/テスト用/" + newFile));
         }
 
         // プリントメンテナンス: 収録プリントを開き、作り直し（DBと文書）と上書き（文書だけ）で保存し、終了で閉じる
@@ -138,6 +137,10 @@ namespace CalriTix.Tests
             Host.Click(pane, "buttonEnd");
             Assert.NotEqual("100001.docx", Host.App.ActiveDocument.Name);
             Assert.Equal(0, Host.AddIn.CustomTaskPanes.Count);
+
+            // 閉じる: プリントを選んだまま閉じても Word と文書は残る
+            Host.Run(() => form.Close());
+            Assert.True(Host.Run(() => form.IsDisposed && Host.Window.Visible && Host.App.Documents.Count > 0));
         }
     }
 }

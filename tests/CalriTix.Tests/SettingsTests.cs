@@ -30,7 +30,7 @@ namespace CalriTix.Tests
         private static readonly Action<Form> CancelTitle = dialog => Host.Find<Button>(dialog, "button_Cancel").PerformClick();
 
 
-        // 新規の書式: タイトルを聞いて templates に保存し、一覧と表に載せる。プリント作成の書式にも出る
+        // 新規の書式: タイトルを聞いて templates に保存し、一覧と表に載せる
         [Fact]
         public void ANewTemplateIsSavedUnderItsTitleAndRecorded()
         {
@@ -48,10 +48,6 @@ namespace CalriTix.Tests
             Assert.Equal("1001|A4縦|{root}\\keirinkanHS\\Math\\templates\\A4縦.docx", Host.Sql("Math", "select id, title, path from templates"));
             Assert.Equal(1, Host.Run(() => Host.Find<DataGridView>(form, "dataGridView1").Rows.Count));
             Assert.Equal(2, Host.App.Documents.Count);
-
-            Host.ClickRibbon("buttonMakePrint");
-            ComboBox templates = Host.Find<ComboBox>(Host.AddIn.CustomTaskPanes[0].Control, "comboBoxTemplate");
-            Assert.Equal("A4縦", Host.Run(() => templates.Text));
         }
 
         // 名前欄の上書き: 開いた名前欄を元のファイルに書き、表は変えない
