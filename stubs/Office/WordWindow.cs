@@ -1,6 +1,7 @@
 // Stand-in for Word's window: the add-in ribbon's buttons (from GetCustomUI, each calling its onAction
 // callback), Add section / Save / Close commands for the active document, the active document's sections as editable
-// text, and the visible task panes added to that document. Not Word's user interface.
+// text, and the visible task panes added to that document; closing it closes each open document as Word does.
+// Not Word's user interface.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,6 +91,21 @@ namespace OfficeStandIn
         private void CloseActive()
         {
             if (app.ActiveDocument != null) app.CloseDocument(app.ActiveDocument);
+        }
+
+        // Word quitting: each open document is closed through the stand-in's Close (DocumentBeforeClose first),
+        // the last opened first; a refused close keeps Word and the rest open.
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            foreach (Word.Document doc in app.OpenDocuments.AsEnumerable().Reverse().ToList())
+            {
+                if (!app.CloseDocument(doc))
+                {
+                    e.Cancel = true;
+                    break;
+                }
+            }
+            base.OnFormClosing(e);
         }
 
         private void RefreshView()
