@@ -732,8 +732,8 @@ namespace CalriTix.UserForms
                     this.flowLayoutPanel1.SetFlowBreak(myTextBoxes[i], true);
                 }
 
-                //選択肢（ラジオボタンをFlowLayoutPanelに格納）
-                if (inputMethod == "2")
+                //選択肢（ラジオボタン）・チェックボックス（FlowLayoutPanelに格納）
+                if (inputMethod == "2" || inputMethod == "4")
                 {
                     myFlowPanels[i] = new FlowLayoutPanel();
                     myFlowPanels[i].Name = "myFlowPanel" + i.ToString();
@@ -742,47 +742,33 @@ namespace CalriTix.UserForms
                     myFlowPanels[i].Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
                     myFlowPanels[i].Anchor = AnchorStyles.None;
 
-                    string[] optionList = dtbl.Rows[i]["input_option"].ToString().Split('|');
-                    for (int j = 0; j < optionList.Length; j++)
-                    {
-                        myRadioButtons[i, j] = new RadioButton();
-                        myRadioButtons[i, j].AutoSize = true;
-                        myRadioButtons[i, j].Tag = thisID;
-                        myRadioButtons[i, j].Name = "myRadioButton" + i.ToString() + "-" + j.ToString();
-                        myRadioButtons[i, j].Text = optionList[j];
-                        myRadioButtons[i, j].UseVisualStyleBackColor = true;
-                        myFlowPanels[i].Controls.Add(myRadioButtons[i, j]);
-                    }
-                    this.flowLayoutPanel1.Controls.Add(myFlowPanels[i]);
-                    this.flowLayoutPanel1.SetFlowBreak(myFlowPanels[i], true);
-                }
-
-                //チェックボックス（FlowLayoutPanelに格納）
-                if (inputMethod == "4")
-                {
-                    myFlowPanels[i] = new FlowLayoutPanel();
-                    myFlowPanels[i].Name = "myFlowPanel" + i.ToString();
-                    myFlowPanels[i].AutoSize = true;
-                    myFlowPanels[i].Tag = thisID;
-                    myFlowPanels[i].Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
-                    myFlowPanels[i].Anchor = AnchorStyles.None;
-
-                    //選択肢のない項目は、問題メンテナンスと同じくチェックで「1」
+                    //選択肢のないチェックボックスは、問題メンテナンスと同じくチェックで「1」
                     string strOption = dtbl.Rows[i]["input_option"].ToString();
-                    if (strOption.Length == 0)
+                    if (inputMethod == "4" && strOption.Length == 0)
                     {
                         strOption = "1";
                     }
                     string[] optionList = strOption.Split('|');
                     for (int j = 0; j < optionList.Length; j++)
                     {
-                        myChekBoxes[i, j] = new CheckBox();
-                        myChekBoxes[i, j].AutoSize = true;
-                        myChekBoxes[i, j].Tag = thisID;
-                        myChekBoxes[i, j].Name = "myChekBoxes" + i.ToString() + "-" + j.ToString();
-                        myChekBoxes[i, j].Text = optionList[j];
-                        myChekBoxes[i, j].UseVisualStyleBackColor = true;
-                        myFlowPanels[i].Controls.Add(myChekBoxes[i, j]);
+                        ButtonBase myButton;
+                        if (inputMethod == "2")
+                        {
+                            myRadioButtons[i, j] = new RadioButton();
+                            myRadioButtons[i, j].Name = "myRadioButton" + i.ToString() + "-" + j.ToString();
+                            myButton = myRadioButtons[i, j];
+                        }
+                        else
+                        {
+                            myChekBoxes[i, j] = new CheckBox();
+                            myChekBoxes[i, j].Name = "myChekBoxes" + i.ToString() + "-" + j.ToString();
+                            myButton = myChekBoxes[i, j];
+                        }
+                        myButton.AutoSize = true;
+                        myButton.Tag = thisID;
+                        myButton.Text = optionList[j];
+                        myButton.UseVisualStyleBackColor = true;
+                        myFlowPanels[i].Controls.Add(myButton);
                     }
                     this.flowLayoutPanel1.Controls.Add(myFlowPanels[i]);
                     this.flowLayoutPanel1.SetFlowBreak(myFlowPanels[i], true);
