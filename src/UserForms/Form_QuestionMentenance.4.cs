@@ -338,6 +338,9 @@ namespace CalriTix.UserForms
                             int idx = dataGridView1.CurrentRow.Index;
                             try
                             {
+                                //Mono では RowEnter が削除前の次の行で来るので、現在行の問題を表示し直す
+                                AllClear();
+                                MondaiDisp(dataGridView1.Rows[idx].Cells[1].Value.ToString());
                                 MondaiPreView(dataGridView1.Rows[idx].Cells[1].Value.ToString());
                             }
                             catch

@@ -249,6 +249,7 @@ namespace CalriTix.Tests
             Host.Run(() => grid.ContextMenuStrip.Items[0].PerformClick());
 
             Assert.Equal(new[] { "100001", "100003" }, Ids(form));
+            Assert.Equal("100003|集合の要素", Host.Run(() => grid.CurrentRow.Cells[1].Value + "|" + Host.Find<TextBox>(form, "textBoxTitle").Text));
             Assert.Equal("0|0|0", Host.Sql("Math", "select (select count(*) from questions where id = 100002), (select count(*) from GridTbl where id = 100002), (select count(*) from property_values where question_id = 100002)"));
             Assert.False(File.Exists(Host.Root + "/Math/questions/0000/100002-Que.xml"));
             Assert.True(File.Exists(Host.Root + "/Math/questions/0000/100001-Que.xml"));
