@@ -158,6 +158,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public string Name { get; private set; }
+        /// <summary>The name shown for the document in the Word stand-in's document list.</summary>
+        public override string ToString() { return Name; }
         /// <summary>Full path of the file the document was last read from or written to (null: never saved).</summary>
         public string FullName { get; internal set; }
         public bool Saved { get; set; }

@@ -113,7 +113,6 @@ namespace OfficeStandIn
             Word.Document doc = app.ActiveDocument;
             documentBox.Items.Clear();
             foreach (Word.Document d in app.OpenDocuments) documentBox.Items.Add(d);
-            documentBox.ComboBox.DisplayMember = "Name";
             documentBox.SelectedItem = doc;
             Text = (doc == null ? "" : doc.Name + " - ") + "Word (stand-in)";
 
