@@ -908,9 +908,9 @@ namespace CalriTix.MyClass
             }
             else
             {
-                title = fields[12];
+                title = fields[13];
                 bunrui = fields[14];
-                filename = fields[11];
+                filename = fields[12];
             }
 
             string connStr = GetConnectStringKyoka(kyokaID);
@@ -1643,7 +1643,7 @@ namespace CalriTix.MyClass
                         cmdGet.Parameters.Add(prm);
 
                     retValue = cmdGet.ExecuteScalar();
-                    if (retValue == System.DBNull.Value)
+                    if (retValue == System.DBNull.Value || retValue == null)
                     {
                         strRes = null;
                     }
@@ -1756,9 +1756,9 @@ namespace CalriTix.MyClass
                 instr = instr.Replace(">", "＞");
                 SearchNode(doc.DocumentElement, "", instr);
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
@@ -2056,7 +2056,7 @@ namespace CalriTix.MyClass
                 {
                     try
                     {
-                        string strSql2 = "DELETE FROM GridTbl WHERE id = @ID";
+                        string strSql2 = "DELETE FROM GridTbl WHERE id = @ID OR id IN (SELECT id FROM questions WHERE uppdate = 1)";
                         SqlCeCommand cmdLoad2 = new SqlCeCommand(strSql2, cn);
                         cmdLoad2.Parameters.Add(new SqlCeParameter("@ID", strQuestionID ?? ""));
                         cmdLoad2.ExecuteNonQuery();
@@ -2185,7 +2185,7 @@ namespace CalriTix.MyClass
                                     cnn.Open();
                                     strSql = "UPDATE questions SET uppdate = Null WHERE id = @ID";
                                     SqlCeCommand cmdLoad = new SqlCeCommand(strSql, cnn);
-                                    cmdLoad.Parameters.Add(new SqlCeParameter("@ID", strQuestionID ?? ""));
+                                    cmdLoad.Parameters.Add(new SqlCeParameter("@ID", strWhere));
                                     cmdLoad.ExecuteNonQuery();
                                 }
                                 catch (SqlCeException ex)
@@ -3416,7 +3416,7 @@ namespace CalriTix.MyClass
                 }
             }
 
-            if (tblData != null && tblData.Rows.Count > 0)
+            if (tblData != null && tblData.Rows.Count > 0 && tblData.Columns.Contains(komokuMei))
             {
                 return true;
             }

@@ -104,7 +104,7 @@ namespace CalriTix.MyClass
                         cmd.Parameters.Add(sp);
 
                     string s = (string)cmd.ExecuteScalar();
-                    retWidth = int.Parse(s);
+                    retWidth = Convert.ToInt32(s);
                 }
 
                 catch (SqlCeException sqlEx)

@@ -39,10 +39,11 @@ namespace CalriTix.MyClass
             System.IO.File.Copy(fname, tmpDocFileName.ToString(), true);
 
             //変更禁止
+            Word.Document doc = null;
             try
             {
                 object format = Word.WdSaveFormat.wdFormatXPS;
-                Word.Document doc =
+                doc =
                 Globals.ThisAddIn.Application.Documents.Open(
                 ref tmpDocFileName, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING,
                 ref MISSING, ref MISSING, ref MISSING, ref FALSE, ref MISSING, ref MISSING, ref MISSING, ref MISSING);
@@ -78,11 +79,14 @@ namespace CalriTix.MyClass
                 doc.Saved = true;
 
                 doc.Close(ref MISSING, ref MISSING, ref MISSING);
+                doc = null;
 
                 SaveXpsPages(outDocFileName, path, idname);
             }
             catch
             {
+                if (doc != null)
+                    doc.Close(ref FALSE, ref MISSING, ref MISSING);
             }
 
 
@@ -91,6 +95,7 @@ namespace CalriTix.MyClass
             {
                 AddFileSecurity(outDocFileName.ToString(), userName, FileSystemRights.FullControl, AccessControlType.Allow);
                 System.IO.File.Delete(outDocFileName.ToString());
+                System.IO.File.Delete(tmpDocFileName.ToString());
             }
             catch
             {
@@ -107,11 +112,12 @@ namespace CalriTix.MyClass
             object outDocFileName = System.IO.Path.GetTempPath() + "resta_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".xps";
             System.IO.File.Copy(fullPath, tmpDocFileName.ToString(), true);
 
+            Word.Document doc = null;
             try
             {
                 // 一時Wordファイルを非表示で開く
                 object format = Word.WdSaveFormat.wdFormatXPS;
-                Word.Document doc =
+                doc =
                     Globals.ThisAddIn.Application.Documents.Open(
                     ref tmpDocFileName, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING, ref MISSING,
         ref MISSING, ref MISSING, ref MISSING, ref FALSE, ref MISSING, ref MISSING, ref MISSING, ref MISSING);
@@ -126,11 +132,14 @@ namespace CalriTix.MyClass
                 doc.Saved = true;
 
                 doc.Close(ref MISSING, ref MISSING, ref MISSING);
+                doc = null;
 
                 SaveXpsPages(outDocFileName, outPath, infname);
             }
             catch
             {
+                if (doc != null)
+                    doc.Close(ref FALSE, ref MISSING, ref MISSING);
             }
 
             string userName = System.Environment.UserDomainName + "\\" + System.Environment.UserName;
@@ -138,6 +147,7 @@ namespace CalriTix.MyClass
             {
                 AddFileSecurity(outDocFileName.ToString(), userName, FileSystemRights.FullControl, AccessControlType.Allow);
                 System.IO.File.Delete(outDocFileName.ToString());
+                System.IO.File.Delete(tmpDocFileName.ToString());
             }
             catch
             {
@@ -166,6 +176,7 @@ namespace CalriTix.MyClass
                         FixedPage fixedPage = (FixedPage)fds.DocumentPaginator.GetPage(pageNumber).Visual;
                         imageDoc = TranslateBitmap(fixedPage);
                         imageDoc.Save(outPath + "\\" + infname + "-" + pageNumber.ToString() + ".png");
+                        imageDoc.Dispose();
 
                     }
                 }
@@ -199,7 +210,8 @@ namespace CalriTix.MyClass
             {
                 pngEncoder.Save(ms);
                 ms.Position = 0;
-                PngBitmap = new Bitmap(ms);
+                using (Bitmap msBitmap = new Bitmap(ms))
+                    PngBitmap = new Bitmap(msBitmap);
             }
             finally
             { ms.Dispose(); }
@@ -507,7 +519,7 @@ namespace CalriTix.MyClass
                         if (SavePrintList(dtGv, kyokaID, printID) != 0)
                         {
                             DeletePrintData(kyokaID, printID);
-                            iResult = -1;
+                            return -1;
                         }
 
                         //文書ファイルの更新
@@ -715,6 +727,7 @@ namespace CalriTix.MyClass
                     string disPath = ClsDB.GetSettings("TempFolder") + "\\BACK";
 
                     // 退避フォルダの不要ファイルを削除
+                    Directory.CreateDirectory(disPath);
                     string[] bkEntries = Directory.GetFiles(disPath);
 
                     foreach (string bkName in bkEntries)
@@ -885,7 +898,7 @@ namespace CalriTix.MyClass
                     {
                         DeleteQuestionData(kyokaID, questionID);
                         System.Windows.Forms.MessageBox.Show(e.Message);
-                        iResult = -1;
+                        return -1;
                     }
                     finally
                     {

@@ -22,9 +22,13 @@ namespace CalriTix.MyClass
                 doc.Load(xmlPath);
                 TNode = MakeNode(doc.DocumentElement);
             }
-            catch
+            catch (System.Exception ex)
             {
-                //ファイルがない場合は空のルート
+                //ファイルがない場合は空のルート（読めないファイルはそのエラーを表示する）
+                if (!(ex is System.IO.FileNotFoundException || ex is System.IO.DirectoryNotFoundException))
+                {
+                    MessageBox.Show(ex.Message);
+                }
                 TNode = new TreeNode();
                 TNode.Tag = "";
             }

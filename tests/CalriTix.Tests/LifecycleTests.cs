@@ -77,6 +77,7 @@ namespace CalriTix.Tests
         public void WindowSizesAreKeptInSettingsAndFontSizeChangeReachesChildren()
         {
             Host.Reset();
+            Assert.Equal(0, ClsWindowsSize.GetWidth("Form_Test"));
             ClsWindowsSize.SetSize("Form_Test", 300, 200);
             Assert.Equal(360, ClsWindowsSize.GetWidth("Form_Test"));
             Assert.Equal(200, ClsWindowsSize.GetHeight("Form_Test"));

@@ -56,13 +56,16 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             Host.Sql(null, "update settings set value = 'Science', contents = '理科' where name = 'CurrentKyoka'");
+            Host.Sql("Science", "insert into questions (id, title, category_code, my_flg, filename, uppdate) values (100001, '待ちの問題', '5', '収録データ', '待ちの問題.docx', 1)");
             NewQuestion("等加速度運動", "物理基礎", "難", "小球を静かに落とした。", "解答欄: v =", "v = gt");
 
             Host.Answer("OK");
             Host.ClickRibbon("Save");
 
             Assert.Equal(new[] { ": 問題をデータベースに登録しました！" }, Host.TakeMessages());
-            Assert.Equal("200001|等加速度運動|5", Host.Sql("Science", "select id, title, category_code from questions"));
+            Assert.Equal("200001|等加速度運動|5", Host.Sql("Science", "select id, title, category_code from questions where id = 200001"));
+            Assert.Equal("100001|\n200001|", Host.Sql("Science", "select id, uppdate from questions order by id"));
+            Assert.Equal("100001\n200001", Host.Sql("Science", "select id from GridTbl order by id"));
             string dir = Host.Root + "/Science/questions/MyData/0000/200001-";
             Assert.Contains("小球を静かに落とした。", File.ReadAllText(dir + "Que.xml"));
             Assert.Contains("解答欄: v =", File.ReadAllText(dir + "Col.xml"));
@@ -111,7 +114,13 @@ namespace CalriTix.Tests
         {
             Host.Reset();
             UserControl_MakeQuestion uc = NewQuestion("戻される問題", "数学A", "標準", "本文の問題です。");
-            Host.Sql("Math", "drop table GridTbl");
+            Host.Sql("Math", "create trigger refuse before insert on questions begin select raise(abort, 'refused'); end;");
+            Host.Answer("Yes", "OK", "OK");
+            Host.Click(uc, "button_DBSave");
+            Assert.Equal(": 問題の登録に失敗しました！", Host.TakeMessages().Last());
+            Assert.False(File.Exists(Host.Root + MyData + "200001-Que.xml"));
+
+            Host.Sql("Math", "drop trigger refuse; drop table GridTbl");
 
             Host.Answer("Yes", "OK", "OK", "OK");
             Host.Click(uc, "button_DBSave");

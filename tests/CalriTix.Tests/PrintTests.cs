@@ -54,6 +54,15 @@ namespace CalriTix.Tests
             Assert.Contains("小テスト（一次関数小テスト）", File.ReadAllText(Host.Root + MyPrints + file));
             Assert.True(File.Exists(Host.Root + "/Math/prints/MyData/0000/200001.docx"));
             Assert.True(File.Exists(Host.Root + "/TEMP/BACK/Math/Repository.sdf"));
+
+            // 問題の並びが書けないとき: プリントを消し、文書は書かない
+            Host.Sql("Math", "create trigger refuse before insert on print_list begin select raise(abort, 'refused'); end;");
+            NewPrint("書けないプリント", "100001");
+            Host.Answer("Yes", "OK", "OK");
+            Host.ClickRibbon("Save");
+            Assert.Equal(": プリントの登録に失敗しました！", Host.TakeMessages().Last());
+            Assert.Equal("200001", Host.Sql("Math", "select id from prints"));
+            Assert.False(File.Exists(Host.Root + "/Math/prints/MyData/0000/200002.docx"));
         }
 
         // 同じタイトル: 断れば何も変えず、上書きすれば古い文書を（元の登録先から）DeleteWord で消して同じIDで登録し直す

@@ -291,6 +291,7 @@ namespace CalriTix.Tests
                 Host.Sql(k, "delete from questions; delete from property_values; delete from GridTbl;");
             }
             Directory.Delete(Host.Root + "/Math/questions/0000", true);
+            Host.Sql("Science", "delete from property_types where name = '図版・写真作成者'");
 
             Csv(form, "buttonCsvIn", dir + "/math.csv");
             Csv(form, "buttonCsvIn", dir + "/science.csv");
