@@ -280,6 +280,8 @@ namespace CalriTix
                     }
                     catch
                     {
+                        System.Windows.Forms.MessageBox.Show("書式の登録に失敗しました！");
+                        Cancel = true;
                     }
                     
                     try
@@ -305,7 +307,8 @@ namespace CalriTix
                     }
                     catch
                     {
-
+                        System.Windows.Forms.MessageBox.Show("タイトル・名前欄の登録に失敗しました！");
+                        Cancel = true;
                     }
 
                 }

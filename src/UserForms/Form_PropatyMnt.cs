@@ -737,6 +737,11 @@ namespace CalriTix.UserForms
 
                     if (i == 0)
                     {
+                        //書き込んだ値を元の値にする
+                        foreach (KeyValuePair<string, string> pair in dbUpdateArry)
+                        {
+                            dbArry[pair.Key] = pair.Value;
+                        }
                         MessageBox.Show("データベースに書き込みました！");
                         ClearControl();
                         listBox2.Items.Clear();
@@ -785,7 +790,7 @@ namespace CalriTix.UserForms
                         if (key == "input_option")
                         {
                             value = value.Replace("\r\n", "|").Replace("\n", "|");
-                            if (value.LastIndexOf("|") == value.Length - 1)
+                            if (value.Length > 0 && value.LastIndexOf("|") == value.Length - 1)
                             {
                                 value = value.Substring(0, value.Length - 1);
                             }
@@ -1060,7 +1065,7 @@ namespace CalriTix.UserForms
                     strSQL = strSQL + " VALUES (@id, @name, @input_method, @input_option, @auth, @memo, @created, @modified, @seq,";
                     strSQL = strSQL + " @regist, @search, 0, @default, @distribution, 2, @sort)";
 
-                    SqlCeCommand cm = new SqlCeCommand(strSQL, cn);
+                    SqlCeCommand cm = new SqlCeCommand(strSQL, cn, transaction);
                     List<SqlCeParameter> dataList = new List<SqlCeParameter>();
                     dataList.Add(new SqlCeParameter("@id", strID));
                     dataList.Add(new SqlCeParameter("@name", strName));
@@ -1082,7 +1087,7 @@ namespace CalriTix.UserForms
                     // プロパティ追加と同時にGridTBLにカラム追加
                     string strColum = "K" + strID;
                     string sLSQL = "ALTER TABLE GridTbl ADD " + strColum + " nvarchar(300) ";
-                    cm = new SqlCeCommand(sLSQL, cn);
+                    cm = new SqlCeCommand(sLSQL, cn, transaction);
                     cm.ExecuteNonQuery();
 
                     transaction.Commit();
@@ -1307,7 +1312,7 @@ namespace CalriTix.UserForms
                         string strSql = @"DELETE FROM property_types  
                         WHERE id = @PID";
 
-                        SqlCeCommand sqlDel = new SqlCeCommand(strSql, cn);
+                        SqlCeCommand sqlDel = new SqlCeCommand(strSql, cn, transaction);
                         List<SqlCeParameter> dataList1 = new List<SqlCeParameter>();
                         dataList1.Add(new SqlCeParameter("@PID", ID));
                         foreach (SqlCeParameter par in dataList1)
@@ -1316,7 +1321,7 @@ namespace CalriTix.UserForms
 
                         strSql = @"DELETE FROM property_values  
                         WHERE type_id = @PID";
-                        sqlDel = new SqlCeCommand(strSql, cn);
+                        sqlDel = new SqlCeCommand(strSql, cn, transaction);
                         List<SqlCeParameter> dataList2 = new List<SqlCeParameter>();
                         dataList2.Add(new SqlCeParameter("@PID", ID));
                         foreach (SqlCeParameter par in dataList2)
@@ -1326,7 +1331,7 @@ namespace CalriTix.UserForms
                         // GridTBLから
                         string strColum = "K" + ID;
                         string sLSQL = "ALTER TABLE GridTbl DROP COLUMN " + strColum;
-                        sqlDel = new SqlCeCommand(sLSQL, cn);
+                        sqlDel = new SqlCeCommand(sLSQL, cn, transaction);
                         sqlDel.ExecuteNonQuery();
 
                         transaction.Commit();

@@ -57,6 +57,7 @@ namespace CalriTix.UserForms
             Form_CategoryChange frm = new Form_CategoryChange();
             frm.FormClosing += new FormClosingEventHandler(formCategoryChange_FormClosing);
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         //選択したノードは画面を閉じる前に読む（閉じると選択が消える環境がある）

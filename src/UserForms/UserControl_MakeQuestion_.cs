@@ -1065,15 +1065,15 @@ namespace CalriTix.UserForms
                                     //置き換える元（strTempFile)を置き換え先へ(strNewPath)
                                     System.IO.File.Copy(tmpFile, strNewPath, true);
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
-
+                                    MessageBox.Show(ex.Message);
                                 }
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
-
+                            MessageBox.Show(ex.Message);
                         }
                     }
 

@@ -352,6 +352,10 @@ namespace CalriTix.UserForms
             {
                 string name_c = Globals.ThisAddIn.formPrintMnt.GetName_C();            // コラム担当
                 name_id_col = ClsDB.GetPNamesID(strKyokaID, name_c);            // コラム担当ID
+                if (name_id_col == null)
+                {
+                    name_id_col = "1000";
+                }
 
             }
             else
@@ -439,7 +443,7 @@ namespace CalriTix.UserForms
 
                     if (SavePrintList(dgv, this.m_strKyokaID, strID) != 0)
                     {
-                        intResult = -1;
+                        return -1;
                     }
 
                     // Wordのドキュメント名を取得
@@ -516,7 +520,7 @@ namespace CalriTix.UserForms
                     ClsWord.CreatePreview(strName, strFolder, strFilePngName);
 
                 }
-                catch (SqlCeException err)
+                catch (Exception err)
                 {
                     MessageBox.Show(err.Message);
                     intResult = -1;

@@ -151,6 +151,10 @@ namespace System.Data.SqlServerCe
             Parameters = new SqlCeParameterCollection();
         }
 
+        // SQLite では接続で BEGIN したトランザクションにどのコマンドも入る
+        public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction)
+            : this(commandText, connection) { }
+
         public SqlCeParameterCollection Parameters { get; private set; }
 
         internal SqliteCommand Prepare()

@@ -142,6 +142,15 @@ namespace CalriTix.Tests
             Assert.NotEqual("2026-12-01 10:00:00", Host.Sql("Math", "select created from prints"));
             Assert.Equal("1|100001\n2|100002", Host.Sql("Math", "select sort, question_id from print_list order by sort"));
 
+            // 作り直しで文書が書けないとき: 失敗を伝え、退避したDBに戻す
+            Host.Sql(null, "update repositories set print_path = '{root}\\keirinkanHS\\Math\\Repository.sdf' where code = 'Math'");
+            Host.Sql("Math", "delete from print_list where sort = 2");
+            Host.Answer("Yes", "OK", "OK");
+            Host.Click(pane, "buttonSave");
+            Assert.Equal(": プリントの登録に失敗しました！", Host.TakeMessages().Last());
+            Assert.Equal("1|100001", Host.Sql("Math", "select sort, question_id from print_list order by sort"));
+            Host.Sql(null, "update repositories set print_path = '{root}\\keirinkanHS\\Math\\prints' where code = 'Math'");
+
             // 終了: 保存せずに閉じ、パネルを外す
             Host.Click(pane, "buttonEnd");
             Assert.NotEqual("100001.docx", Host.App.ActiveDocument.Name);

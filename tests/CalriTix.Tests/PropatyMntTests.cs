@@ -77,6 +77,14 @@ namespace CalriTix.Tests
             Assert.Equal(": データベースに書き込みました！", Host.TakeMessages().Last());
             Assert.Equal("出典区分|2|教科書|問題集|教科書|1|1|1|12|12",
                 Host.Sql("Math", "select memo, input_method, input_option, \"default\", distribution, regist, search, seq, sort from property_types where id = 1031"));
+
+            // 選択肢を空にして更新
+            Pick(form, "listBox2", "出典");
+            Host.Run(() => Host.Find<TextBox>(form, "textBoxSentaku").Text = "");
+            Host.Answer("Yes", "OK");
+            Host.Click(form, "buttonUpdate");
+            Assert.Equal(": データベースに書き込みました！", Host.TakeMessages().Last());
+            Assert.Equal("", Host.Sql("Math", "select input_option from property_types where id = 1031"));
         }
 
         // 追加: 新しいIDで登録し、検索表に列を足す。問題メンテナンスと問題作成パネルに追加項目として出る

@@ -50,6 +50,28 @@ namespace CalriTix.Tests
             Assert.Equal(2, Host.App.Documents.Count);
         }
 
+        // 書けないとき: 書式・名前欄とも失敗を伝え、Word の保存を取り消す
+        [Fact]
+        public void ATemplateOrNameHeaderThatCannotBeWrittenIsReported()
+        {
+            Host.Reset();
+            Form_Settings form = Host.Open<Form_Settings>("buttonSettings");
+            Host.Click(form, "buttonNew1");
+            Directory.Delete(Host.Root + "/Math/templates", true);
+            Host.Answer(Title("A4縦"), "OK");
+            Host.ClickRibbon("Save");
+            Host.Click(form, "buttonNew2");
+            Host.Run(() => Host.TypeSections("氏名："));
+            Directory.Delete(Host.Root + "/Math/names", true);
+            Host.Answer(Title("氏名欄"), "OK");
+            Host.ClickRibbon("Save");
+
+            Assert.Equal(new[] { "書式のタイトル: Form_InputTitleName", ": 書式の登録に失敗しました！",
+                "名前欄のタイトル: Form_InputTitleName", ": タイトル・名前欄の登録に失敗しました！" }, Host.TakeMessages());
+            Assert.False(Host.App.ActiveDocument.Saved);
+            Assert.Equal("0|0", Host.Sql("Math", "select (select count(*) from templates), (select count(*) from names)"));
+        }
+
         // 名前欄の上書き: 開いた名前欄を元のファイルに書き、表は変えない
         [Fact]
         public void AnOpenedNameHeaderIsOverwrittenInPlace()
