@@ -36,7 +36,7 @@ namespace CalriTix.UserForms
             if (strWord.Contains(" ") && strWord.Contains(","))
             {
                 string strmsg = "タイトル検索には「スペース」と「カンマ」の両方を使用することができません！";
-                strmsg = "「スペース」か「カンマ」のどちらか１つにしてください！";
+                strmsg += '\n' + "「スペース」か「カンマ」のどちらか１つにしてください！";
                 MessageBox.Show(strmsg);
                 textBox_TitleSearch.Focus();
                 return;
@@ -74,7 +74,7 @@ namespace CalriTix.UserForms
             }
             else if (strWord.Contains(","))
             {
-                tWord = strWord.Split(',');
+                tWord = strWord.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string stWord in tWord)
                 {
                     if (strWhere != "")
@@ -122,7 +122,7 @@ namespace CalriTix.UserForms
                 {
                     if (cn != null) cn.Close();
                 }
-                dataGridView1.DataSource = dtGrid;
+                SetGridData(dtGrid);
 
                 try
                 {
@@ -398,7 +398,7 @@ namespace CalriTix.UserForms
 
 
             DataTable dtGrid = GetGridData(strID);
-            dataGridView1.DataSource = dtGrid;
+            SetGridData(dtGrid);
 
             //再表示
             if (CalriTix.MyClass.ClsDB.GetSettings("QuestionGridSave") == "ON")
@@ -483,7 +483,7 @@ namespace CalriTix.UserForms
                     if (cn != null) cn.Close();
                 }
 
-                dataGridView1.DataSource = dtGrid;
+                SetGridData(dtGrid);
             }
         }
 
@@ -836,6 +836,11 @@ namespace CalriTix.UserForms
                     comboBoxK1002.Items.AddRange(pullDownItems);
                     comboBoxK1002.SelectedIndex = comboBoxK1002.FindString(strCbo);
                 }
+                //データ側で値がなかった場合はクリア
+                if (strCbo == "")
+                {
+                    comboBoxK1002.SelectedIndex = -1;
+                }
             }
             else
             {
@@ -858,6 +863,11 @@ namespace CalriTix.UserForms
                 comboBoxK1022.Items.Clear();
                 comboBoxK1022.Items.AddRange(pullDownItems);
                 comboBoxK1022.SelectedIndex = comboBoxK1022.FindString(strCbo);
+            }
+            //データ側で値がなかった場合はクリア
+            if (strCbo == "")
+            {
+                comboBoxK1022.SelectedIndex = -1;
             }
             //問題補足
             textBoxK1012.Text = dtMondai.Rows[0]["K1012"].ToString();
@@ -930,6 +940,7 @@ namespace CalriTix.UserForms
         //追加項目（property_types の basic = 2）の入力コントロールを作る
         private void MakeAddItemControl()
         {
+            while (flowLayoutPanel2.Controls.Count > 0) flowLayoutPanel2.Controls[0].Dispose();
             flowLayoutPanel2.Controls.Clear();
 
             string strConnection = CalriTix.MyClass.ClsDB.GetConnectStringKyoka(strID);
@@ -1083,11 +1094,14 @@ namespace CalriTix.UserForms
                                             radioButton.Checked = true;
                                         }
 
-                                        try
+                                        if (strKomokuCode == strCode)
                                         {
-                                            dbArry.Add(strKomokuCode, strValue);
+                                            try
+                                            {
+                                                dbArry.Add(strKomokuCode, strValue);
+                                            }
+                                            catch { }
                                         }
-                                        catch { }
 
                                         break;
                                 }

@@ -261,10 +261,20 @@ namespace CalriTix.UserForms
                 string fn = ClsDB.GetSettings("TempFolder") + "\\Temp_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".png";
                 File.Copy(tfn, fn, true);
 
-                this.pictureBox1.Image = Image.FromFile(fn.Replace('\\', Path.DirectorySeparatorChar));
+                Image oldImage = this.pictureBox1.Image;
+                using (Image image = Image.FromFile(fn.Replace('\\', Path.DirectorySeparatorChar)))
+                {
+                    this.pictureBox1.Image = new Bitmap(image);
+                }
+                File.Delete(fn);
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
             catch
             {
+                this.pictureBox1.Image = Properties.Resources.blank;
             }
         }
         private string GetCategoryCode(string strPath)
@@ -612,7 +622,7 @@ namespace CalriTix.UserForms
                         if (sw == 0)
                         {
                             stbsql = stbsql + " WHERE id = @QID";
-                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn);
+                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn, tr);
                             List<SqlCeParameter> cmd1plst = new List<SqlCeParameter>
                                 {
                                     new SqlCeParameter("@QID", id),
@@ -625,7 +635,7 @@ namespace CalriTix.UserForms
                         else
                         {
                             stbsql = stbsql + " WHERE id in (" + ids + ")";
-                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn);
+                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn, tr);
                             List<SqlCeParameter> cmd1plst = new List<SqlCeParameter>
                                 {
                                     new SqlCeParameter("@MODIFIED", DateTime.Now)};
@@ -651,7 +661,7 @@ namespace CalriTix.UserForms
                         if (sw == 0)
                         {
                             stbsql = stbsql + " WHERE id = @QID";
-                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn);
+                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn, tr);
                             List<SqlCeParameter> cmd1plst = new List<SqlCeParameter>
                                 {
                                     new SqlCeParameter("@QID", id),
@@ -664,7 +674,7 @@ namespace CalriTix.UserForms
                         else
                         {
                             stbsql = stbsql + " WHERE id in (" + ids + ")";
-                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn);
+                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn, tr);
                             List<SqlCeParameter> cmd1plst = new List<SqlCeParameter>
                                 {
                                     new SqlCeParameter("@MODIFIED", DateTime.Now)};
@@ -690,7 +700,7 @@ namespace CalriTix.UserForms
                                     if (kvp.Key.Substring(0, 1) == "1")
                                     {
                                         s1 = "SELECT Count(*) FROM property_values Where question_id = @QID and type_id = @TID";
-                                        SqlCeCommand cmd3 = new SqlCeCommand(s1, cn);
+                                        SqlCeCommand cmd3 = new SqlCeCommand(s1, cn, tr);
                                         List<SqlCeParameter> cmd3plst = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", id),
@@ -704,7 +714,7 @@ namespace CalriTix.UserForms
                                             s1 = @"INSERT INTO property_values (question_id, type_id, value, created, modified) 
                                         VALUES (@QID, @TYPEID, @VALUE, @CREATED, @MODIFIED)";
 
-                                            SqlCeCommand cmd2 = new SqlCeCommand(s1, cn);
+                                            SqlCeCommand cmd2 = new SqlCeCommand(s1, cn, tr);
                                             List<SqlCeParameter> cmd2plst = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", id),
@@ -723,7 +733,7 @@ namespace CalriTix.UserForms
                                             stbsql = stbsql + " modified = @MODIFIED";
                                             stbsql = stbsql + " WHERE question_id = @QID";
                                             stbsql = stbsql + " AND type_id = @TID";
-                                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn);
+                                            SqlCeCommand cmd1 = new SqlCeCommand(stbsql, cn, tr);
                                             List<SqlCeParameter> cmd1plst = new List<SqlCeParameter>
                                             {
                                                 new SqlCeParameter("@QID", id),

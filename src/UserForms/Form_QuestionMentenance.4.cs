@@ -330,6 +330,10 @@ namespace CalriTix.UserForms
                         DeleteWord(strID, strQid);
                         int icnt = ClsDB.DeleteQuestion(strID, strQid);
                         int icnt1 = ClsDB.DeleteQuestionList(strID, strQid);
+                        if (icnt != 0 || icnt1 != 0)
+                        {
+                            return;
+                        }
 
                         int jRow = dataGridView1.RowCount;
                         ((DataRowView)dataGridView1.CurrentRow.DataBoundItem).Delete();
@@ -440,24 +444,34 @@ namespace CalriTix.UserForms
             wpath = Path.GetDirectoryName(strFolder);
 
             StreamWriter myStreamWriter = new StreamWriter(strFolder, false, Encoding.GetEncoding("shift_jis"));
-            //Streamオブジェクトを作成しヘッダー部を書き込む
-            myStreamWriter.WriteLine(strHead);
-
-            for (int i = 0; i < dataGridView1.Rows.Count; i++)
+            try
             {
-                if (dataGridView1[0, i].Value != null)
-                {
-                    string strQid = dataGridView1.Rows[i].Cells[1].Value.ToString();
-                    int ic = MakeCsv(myStreamWriter, strQid, wpath);
+                //Streamオブジェクトを作成しヘッダー部を書き込む
+                myStreamWriter.WriteLine(strHead);
 
-                    if (dataGridView1.Rows[i].Cells["my_flg"].Value.ToString() == "収録データ")
+                for (int i = 0; i < dataGridView1.Rows.Count; i++)
+                {
+                    if (dataGridView1[0, i].Value != null)
                     {
-                        int ii = CopyData(strQid, wpath);
+                        string strQid = dataGridView1.Rows[i].Cells[1].Value.ToString();
+                        int ic = MakeCsv(myStreamWriter, strQid, wpath);
+
+                        if (dataGridView1.Rows[i].Cells["my_flg"].Value.ToString() == "収録データ")
+                        {
+                            int ii = CopyData(strQid, wpath);
+                            if (ii != 0)
+                            {
+                                MessageBox.Show("問題　" + strQid + "　でファイルコピーエラーが発生しました！");
+                            }
+                        }
                     }
                 }
             }
-            myStreamWriter.Close();
-            Cursor.Current = cursrBuf;
+            finally
+            {
+                myStreamWriter.Close();
+                Cursor.Current = cursrBuf;
+            }
             MessageBox.Show("CSVファイル書き出し完了！");
         }
 
@@ -530,7 +544,7 @@ namespace CalriTix.UserForms
                     if (strConv == "Errer")
                     {
                         string strTemp = GetKigou2(strBuff);
-                        strData = strTemp.Substring(0, 2) + "," + strTemp + ",";
+                        strData = strTemp.Substring(0, Math.Min(2, strTemp.Length)) + "," + strTemp + ",";
                     }
                     else
                     {
@@ -553,11 +567,11 @@ namespace CalriTix.UserForms
                     sw.Write(strData);
 
                     //ファイル名
-                    strData = dt.Rows[0]["filename"].ToString() + ",";
+                    strData = '"' + dt.Rows[0]["filename"].ToString() + '"' + ",";
                     sw.Write(strData);
 
                     //問題タイトル
-                    strData = dt.Rows[0]["title"].ToString() + ",";
+                    strData = '"' + dt.Rows[0]["title"].ToString() + '"' + ",";
                     sw.Write(strData);
 
                     //カテゴリー
@@ -944,7 +958,7 @@ namespace CalriTix.UserForms
                     if (ires != 0)
                     {
                         MessageBox.Show(fields[12] + "　でエラーが発生しました！");
-                        break;
+                        return;
                     }
                 }
 

@@ -260,8 +260,9 @@ namespace CalriTix.UserForms
                 SearchNode(xdoc.DocumentElement, "", oldCategory);
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -498,6 +499,7 @@ namespace CalriTix.UserForms
         private void MakePropatyContorol(int sw)
         {
      
+            while (flowLayoutPanel1.Controls.Count > 0) flowLayoutPanel1.Controls[0].Dispose();
             flowLayoutPanel1.Controls.Clear();
             string strMemo;
             string inputMethod;

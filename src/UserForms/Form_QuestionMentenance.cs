@@ -235,6 +235,10 @@ namespace CalriTix.UserForms
         {
             DataTable dt2 = null;
             dt2 = GetGridData(strID);
+            if (dt2 == null)
+            {
+                return;
+            }
             dataGridView1.Columns.Clear();
             dataGridView1.DataSource = dt2;
             dataGridView1.Select();
@@ -296,6 +300,21 @@ namespace CalriTix.UserForms
             if (dataGridView1.RowCount > 0)
             {
                 dataGridView1.CurrentCell = dataGridView1[2, 0];
+            }
+        }
+
+        //検索結果を一覧に入れる（列は作り直さず、見出し・非表示・読み取り専用の設定を残す）
+        private void SetGridData(DataTable dt)
+        {
+            DataTable dtGrid = dataGridView1.DataSource as DataTable;
+            if (dt != null && dtGrid != null)
+            {
+                dtGrid.Clear();
+                dtGrid.Merge(dt);
+            }
+            else
+            {
+                dataGridView1.DataSource = dt;
             }
         }
 
@@ -881,7 +900,7 @@ namespace CalriTix.UserForms
                     MessageBox.Show(ex.Message);
                 }
             }
-            dataGridView1.DataSource = dt;
+            SetGridData(dt);
             try
             {
                 this.AllClear();

@@ -98,6 +98,9 @@ namespace CalriTix.Tests
             Host.Run(() => words.Text = "関数　グラフ");
             Host.Click(form, "button_Search");
             Assert.Equal(new[] { "100001" }, Ids(form));
+            DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
+            Assert.Equal("問題タイトル", Host.Run(() => grid.Columns["title"].HeaderText));
+            Assert.False(Host.Run(() => grid.Columns["id"].Visible || !grid.Columns["title"].ReadOnly));
 
             Host.Run(() => words.Text = "グラフ,集合");
             Host.Click(form, "button_Search");
@@ -108,7 +111,7 @@ namespace CalriTix.Tests
             Host.Click(form, "button_Search");
             Host.Run(() => words.Text = "");
             Host.Click(form, "button_Search");
-            Assert.Equal(new[] { ": 「スペース」か「カンマ」のどちらか１つにしてください！", ": 検索文字列を入力してください！" }, Host.TakeMessages());
+            Assert.Equal(new[] { ": タイトル検索には「スペース」と「カンマ」の両方を使用することができません！\n「スペース」か「カンマ」のどちらか１つにしてください！", ": 検索文字列を入力してください！" }, Host.TakeMessages());
             Assert.Equal(new[] { "100001", "100003" }, Ids(form));
         }
 
@@ -272,6 +275,9 @@ namespace CalriTix.Tests
             string dir = Path.Combine(Path.GetTempPath(), "calritix-csv");
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
             Directory.CreateDirectory(dir);
+            // カンマを含むタイトル、問題種のない問題
+            Host.Sql("Math", "update questions set title = '集合, 要素' where id = 100003; update GridTbl set title = '集合, 要素', K1008 = NULL where id = 100003;"
+                + "delete from property_values where question_id = 100003 and type_id = 1008;");
             string math = Host.Sql("Math", "select " + Columns + " from GridTbl order by id");
             string science = Host.Sql("Science", "select " + Columns + " from GridTbl order by id");
             Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
