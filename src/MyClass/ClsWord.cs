@@ -1702,28 +1702,28 @@ namespace CalriTix.MyClass
         public static int IsCdRead()
         {
             int iResult = 0;
-            string ToriDrive = ClsDB.GetDrive();
-            string Kagaku = ClsDB.GetKyokaID();
-            string mondaiPath = ClsDB.GetPathName(Kagaku, "question", false);
+            string strDrv = ClsDB.GetDrive();
+            string kyokaID = ClsDB.GetKyokaID();
+            string mondaiPath = ClsDB.GetPathName(kyokaID, "question", false);
 
-            if (!string.IsNullOrEmpty(mondaiPath) && mondaiPath.Substring(0, 1) == ToriDrive)
+            if (!string.IsNullOrEmpty(mondaiPath) && mondaiPath.Substring(0, 1) == strDrv)
             {
                 mondaiPath = null;
             }
             if (string.IsNullOrEmpty(mondaiPath))
             {
 
-                if (!string.IsNullOrEmpty(ToriDrive))
+                if (!string.IsNullOrEmpty(strDrv))
                 {
                     bool loop = true;
-                    string CdDataPath = ToriDrive + ":" + Globals.ThisAddIn.CD_DATA_PATH + "\\" +
-                        Kagaku + "_問題";
+                    string CdDataPath = strDrv + ":" + Globals.ThisAddIn.CD_DATA_PATH + "\\" +
+                        kyokaID + "_問題";
 
                     while (loop)
                     {
                         if (!Directory.Exists(CdDataPath))
                         {
-                            string fmsg = "問題データがインストールされていません。" + Environment.NewLine + "ドライブ [" + ToriDrive + "] にCDをセットしてください。";
+                            string fmsg = "問題データがインストールされていません。" + Environment.NewLine + "ドライブ [" + strDrv + "] にCDをセットしてください。";
 
                             DialogResult dr = MessageBox.Show(fmsg, "確認",
               MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
