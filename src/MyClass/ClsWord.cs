@@ -619,9 +619,10 @@ namespace CalriTix.MyClass
                         CreatePreview(path, printDir, printFilename);
 
                     }
-                    catch (SqlCeException e)
+                    catch (Exception e)
                     {
                         System.Windows.Forms.MessageBox.Show(e.Message);
+                        DeletePrintData(kyokaID, printID);
                         iResult = -1;
                     }
                     finally

@@ -451,7 +451,7 @@ namespace CalriTix.UserForms
 
                 for (int i = 0; i < dataGridView1.Rows.Count; i++)
                 {
-                    if (dataGridView1[0, i].Value != null)
+                    if (dataGridView1[0, i].Value != null && (bool)dataGridView1[0, i].Value == true)
                     {
                         string strQid = dataGridView1.Rows[i].Cells[1].Value.ToString();
                         int ic = MakeCsv(myStreamWriter, strQid, wpath);

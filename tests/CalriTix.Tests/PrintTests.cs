@@ -55,6 +55,13 @@ namespace CalriTix.Tests
             Assert.True(File.Exists(Host.Root + "/Math/prints/MyData/0000/200001.docx"));
             Assert.True(File.Exists(Host.Root + "/TEMP/BACK/Math/Repository.sdf"));
 
+            // タイトルに "/" があって文書を保存できないとき: 失敗を伝え、プリントと問題の並びを消す
+            NewPrint("確率 1/2 の問題", "100001");
+            Host.Answer("Yes", "OK", "OK");
+            Host.ClickRibbon("Save");
+            Assert.Equal(": プリントの登録に失敗しました！", Host.TakeMessages().Last());
+            Assert.Equal("200001|200001", Host.Sql("Math", "select (select group_concat(id) from prints), (select group_concat(distinct print_id) from print_list)"));
+
             // 問題の並びが書けないとき: プリントを消し、文書は書かない
             Host.Sql("Math", "create trigger refuse before insert on print_list begin select raise(abort, 'refused'); end;");
             NewPrint("書けないプリント", "100001");

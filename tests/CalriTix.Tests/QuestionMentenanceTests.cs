@@ -283,12 +283,18 @@ namespace CalriTix.Tests
             Form_QuestionMentenance form = Host.Open<Form_QuestionMentenance>("buttonQuestionMentenance");
             DataGridView grid = Host.Find<DataGridView>(form, "dataGridView1");
 
+            // チェックを付けて外した行は書き出さない
+            Host.Run(() => { grid[0, 0].Value = true; grid[0, 1].Value = true; grid[0, 1].Value = false; });
+            Csv(form, "buttonCsvOut", dir + "/ticked.csv");
+            string ticked = File.ReadAllText(dir + "/ticked.csv", System.Text.Encoding.GetEncoding(932));
+            Assert.True(ticked.Contains("一次関数のグラフ") && !ticked.Contains("二次関数の最大"));
+
             Host.Run(() => { foreach (DataGridViewRow r in grid.Rows) r.Cells[0].Value = true; });
             Csv(form, "buttonCsvOut", dir + "/math.csv");
             Host.Run(() => Host.Find<ComboBox>(form, "comboBox_DataSelect").SelectedValue = "Science");
             Host.Run(() => { foreach (DataGridViewRow r in grid.Rows) r.Cells[0].Value = true; });
             Csv(form, "buttonCsvOut", dir + "/science.csv");
-            Assert.Equal(2, Host.TakeMessages().Count(m => m == ": CSVファイル書き出し完了！"));
+            Assert.Equal(3, Host.TakeMessages().Count(m => m == ": CSVファイル書き出し完了！"));
             Assert.Contains("一次関数のグラフ", File.ReadAllText(dir + "/math.csv", System.Text.Encoding.GetEncoding(932)));
             Assert.True(File.Exists(dir + "/0000/100001-Que.xml"));
 
